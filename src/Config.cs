@@ -1,0 +1,165 @@
+using UnityEngine;
+using System.Xml;
+
+/// <summary>
+/// Settings held in memory and persisted to config.bin through the XML class.
+/// </summary>
+public static class Config {
+	
+	public enum TypeControl{ tc_One_finger = 0, tc_Two_finger = 1 };
+	
+	public static TypeControl typeControl	= TypeControl.tc_One_finger;
+	
+	public static bool configLoaded			= false;
+	
+	public static int sound					= 1;	
+	public static int difficulty			= 0;	
+
+	public static bool showEffectSpin		= true;
+
+	public static int vibrate				= 1;
+	
+	//salva o arquivo de vonfiguração
+	public static void SaveConfig(){
+		XML config	= new XML("/config.bin");
+
+		XmlNode New_NumSec 	= config.CreateElement( "config" );
+		XmlNode New_Chave 	= config.CreateElement( "sound" );
+		
+		// Element names must match the ones loadConfig reads: sound, vibrate, control, showSpin
+		// and difficulty.
+		New_Chave.InnerText = sound.ToString();			New_NumSec.AppendChild(New_Chave);
+		New_Chave 			= config.CreateElement( "vibrate" );
+		New_Chave.InnerText = vibrate.ToString();		New_NumSec.AppendChild(New_Chave);
+		New_Chave 			= config.CreateElement( "control" );
+		New_Chave.InnerText = ((int)typeControl).ToString();	
+		New_NumSec.AppendChild(New_Chave);
+		New_Chave 			= config.CreateElement( "showSpin" );
+		New_Chave.InnerText = showEffectSpin.ToString();		
+		New_NumSec.AppendChild(New_Chave);
+		New_Chave 			= config.CreateElement( "difficulty" );
+		New_Chave.InnerText = difficulty.ToString();		
+		New_NumSec.AppendChild(New_Chave);
+		
+		config.AppendChild(New_NumSec);
+		config.SaveEncrypt();
+	}
+	
+	//carrega o arquivo de configuração
+	public static void loadConfig(){
+		configLoaded			= true;
+		
+		// On first run the file is created from the default field values.
+		if( !configExists() ){
+			SaveConfig();
+			return;
+		}
+		
+		XML config	= new XML("/config.bin");
+		
+		try{
+			config.LoadDecrypt();
+		}catch( System.Exception ){
+			// An unreadable or corrupt file is deleted and rewritten from the current in-memory
+			// values.
+			System.IO.File.Delete(Application.persistentDataPath + "/config.bin");
+			SaveConfig();
+			return;
+		}
+
+		XmlNodeList Numeros = config.SelectNodes("/config");
+
+		foreach (XmlNode  Numero in Numeros)
+		{	
+			string _Config;
+			
+			// These four elements must be present, otherwise the lookup returns null and InnerText
+			// throws; this exception is not inside the try block above.
+			_Config 			= Numero["sound"].InnerText;
+			sound				= int.Parse(_Config);
+			_Config 			= Numero["vibrate"].InnerText;
+			vibrate				= int.Parse(_Config);
+			_Config 			= Numero["control"].InnerText;
+			typeControl			= (TypeControl)int.Parse(_Config);
+			_Config 			= Numero["showSpin"].InnerText;
+			showEffectSpin		= bool.Parse(_Config);
+			
+			// Difficulty is optional, so files written without it still load and keep the default
+			// value.
+			if( Numero["difficulty"] != null ){
+				_Config 			= Numero["difficulty"].InnerText;
+				difficulty			= int.Parse(_Config);	
+			}
+		}
+	}
+	
+	//retorna se existe config
+	public static bool configExists(){
+		return System.IO.File.Exists( Application.persistentDataPath + "/config.bin" );
+	}
+	
+	//trocar entre sound on e off
+	public static void TurnOffOnSound( bool aSafe ){
+		if( sound == 0 )
+			sound = 1; 	//on
+		else
+			sound = 0; 	//off
+		
+		if( aSafe )
+			SaveConfig();//salva o arquivo
+	}
+	
+	//pegar o texto para o sound
+	public static string getSound(){
+		if( sound == 1 )
+			return "ON";
+		else
+			return "OFF";
+	}
+	
+	//change control
+	public static TypeControl changeControl(){
+		if( typeControl == TypeControl.tc_One_finger )
+			typeControl = TypeControl.tc_Two_finger;
+		else
+			typeControl = TypeControl.tc_One_finger;
+		
+		return typeControl;
+	}
+	
+	public static string getControlText(){
+		if( typeControl == TypeControl.tc_One_finger )
+			return "One Finger";
+		else
+			return "Two Fingers";
+	}
+	
+	public static void setShowEffectSpin( bool aValue ){
+		showEffectSpin = aValue;
+	}
+	
+	public static string getShowEffectSpin(){
+		if( showEffectSpin )
+			return "YES";
+		else
+			return "NO";
+	}
+	
+	public static string getVibrate(){
+		if( vibrate == 1 )
+			return "ON";
+		else
+			return "OFF";
+	}
+	
+	/// <summary>
+	/// Changes memory only; this method never calls SaveConfig.
+	/// </summary>
+	public static void TurnOffOnVibrate(){
+		if( vibrate == 0 )
+			vibrate = 1;
+		else
+			vibrate = 0;
+	}
+	
+}
