@@ -588,15 +588,15 @@ public class ControlGame : MonoBehaviour
 
 	IEnumerator GameTerminator()
 	{
-		// Training waits timeTerminateGame (2 s) and then shows the menu. Tournaments wait one
+		// A friendly match waits timeTerminateGame (2 s) and then shows the menu. Tournaments wait one
 		// second less and then go to the tournament flow.
-		if (Game.typeGame == Game.TypeGame.tg_training)
+		if (Game.typeGame == Game.TypeGame.tg_friendly)
 			yield return new WaitForSeconds(timeTerminateGame);
 		else
 			yield return new WaitForSeconds(timeTerminateGame - 1);
 
 		periodGame = PeriodGame.pg_end;
-		if (Game.typeGame == Game.TypeGame.tg_training)
+		if (Game.typeGame == Game.TypeGame.tg_friendly)
 			callMenu ();
 		else
 			callTournament ();

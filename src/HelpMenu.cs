@@ -167,7 +167,7 @@ public class HelpMenu : Pages {
 		list.Add(Resources.Load ("GUI/help/help_spin") as Texture2D);
 		// The third page depends on the control mode, so the swipe help and the button help match
 		// how the player fires.
-		if (Config.typeControl == Config.TypeControl.tc_oneFinger) {
+		if (Config.typeControl == Config.TypeControl.tc_One_finger) {
 			list.Add (Resources.Load ("GUI/help/help_fire_one_finger") as Texture2D);
 		} else {
 			list.Add (Resources.Load ("GUI/help/help_fire_button") as Texture2D);

@@ -77,7 +77,7 @@ public class MenuGame : MonoBehaviour
 		// no buttons are created.
 		string[] buttons = new string[]{string.Empty};
 
-		if(ControlGame.periodGame == ControlGame.PeriodGame.pg_periodGame)
+		if(ControlGame.periodGame == ControlGame.PeriodGame.pg_beginning)
 			buttons = new string[]{"resume", "sound", "help", "back"};
 		else if(ControlGame.periodGame == ControlGame.PeriodGame.pg_end)
 			buttons = new string[]{"rematch", "back", "rating"};

@@ -98,7 +98,7 @@ public class OptionsMenu:Menu {
 		lLayout.Add (buttonControl);
 		lLayout.Align(MenuLayout.TypeAlign.ta_horizontal,lDataComponent.getDimension().x+lDataComponent.getDimension().width*0.5f);
 		lLayout.Align (MenuLayout.TypeAlign.ta_vertical,lDataComponent.getDimension());
-		if(Config.typeControl==Config.TypeControl.tc_first)
+		if(Config.typeControl==Config.TypeControl.tc_One_finger)
 			buttonControl.setActiveItem(0);
 		else
 			buttonControl.setActiveItem(1);

@@ -125,8 +125,8 @@ public class Racket  {
 	
 	private void configureSpeedForce()
 	{
-		// Gesture control builds up force more slowly than other controls.
-		if(Config.typeControl == Global.TypeControl.tc_Gesture)
+		// One-finger (gesture) control builds up force more slowly than other controls.
+		if(Config.typeControl == Config.TypeControl.tc_One_finger)
 		{
 			speedForce = 3;
 		} else {

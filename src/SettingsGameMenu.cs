@@ -193,9 +193,9 @@ public class SettingsGameMenu : Menu
         // Puts Best Of back under Difficulty, whose x changed in the horizontal pass.
         buttonBestOf.setDimension(buttonDifficulty.getDimension().x, buttonBestOf.getDimension().y);
 
-        // Only a single match (tg_cup) has a known opponent, so only then are both flags and "Vs"
+        // Only a friendly match (tg_friendly) has a known opponent, so only then are both flags and "Vs"
         // drawn.
-        if (Game.typeGame == Game.TypeGame.tg_cup)
+        if (Game.typeGame == Game.TypeGame.tg_friendly)
             configureTeamGames(item2.getDimension(), false);
         else
             configureTeamGames(item2.getDimension(), true);
@@ -319,7 +319,7 @@ public class SettingsGameMenu : Menu
                 
                 manager.setIndexMenuCurrent(this, MenuManager.MenuName.mn_fluxogram);
             }
-            else if (Game.typeGame == Game.TypeGame.tg_cup)
+            else if (Game.typeGame == Game.TypeGame.tg_friendly)
             {
                 // Frees memory before loading the match scene; the Scene enum value doubles as the
                 // build index of the level.
