@@ -58,16 +58,19 @@ public static class Host
 		{
 			case "show": break;
 			case "wait": Wait(Number(w[1])); break;
-			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Engine.Frame(); Engine.Frame(); break;
-			case "press": Input.Touch(TouchPhase.Began, Point(w, 1)); Engine.Frame(); break;
-			case "move": Input.Touch(TouchPhase.Moved, Point(w, 1)); Engine.Frame(); break;
-			case "release": Input.ReleaseTouch(); Engine.Frame(); break;
+			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Wait(2 * Engine.FrameTime); break;
+			case "press": Input.Touch(TouchPhase.Began, Point(w, 1)); Wait(2 * Engine.FrameTime); break;
+			case "move": Input.Touch(TouchPhase.Moved, Point(w, 1)); Wait(2 * Engine.FrameTime); break;
+			case "release": Input.ReleaseTouch(); Wait(2 * Engine.FrameTime); break;
 			case "swipe": Swipe(Point(w, 1), Point(w, 3), w.Length > 5 ? Number(w[5]) : 0.1f); break;
-			case "hit": Contacts.Hit(rest); Engine.Frame(); break;
+			case "hit": Contacts.Hit(rest); Wait(2 * Engine.FrameTime); break;
 			case "click":
-				GUI.Drawn target = w.Length == 3 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out _) ? null : FindButton(rest);
-				if (target == null && w.Length != 3) return "no button \"" + rest + "\" on the screen\n";
-				Click(target == null ? Point(w, 1) : new Vector2(target.rect.x + target.rect.width / 2, target.rect.y + target.rect.height / 2));
+				float x, y;
+				if (w.Length == 3 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+					&& float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y)) { Click(new Vector2(x, y)); break; }
+				GUI.Drawn target = FindButton(rest);
+				if (target == null) return "no button \"" + rest + "\" on the screen\n";
+				Click(new Vector2(target.rect.x + target.rect.width / 2, target.rect.y + target.rect.height / 2));
 				break;
 			default: return "commands: show, click CAPTION|TEXTURE|X Y, key escape|menu, wait SECONDS, press X Y, move X Y, release, swipe X1 Y1 X2 Y2 [SECONDS], hit TAG, quit\n";
 		}
@@ -79,7 +82,8 @@ public static class Host
 
 	public static void Wait(float seconds)
 	{
-		for (int frames = (int)Math.Round(seconds / Engine.FrameTime); frames > 0 && !Engine.QuitRequested; frames--) Engine.Frame();
+		int loads = Engine.LoadCount;
+		for (int frames = (int)Math.Round(seconds / Engine.FrameTime); frames > 0 && !Engine.QuitRequested && loads == Engine.LoadCount; frames--) Engine.Frame();
 	}
 
 	// A tap: the finger goes down and up at the point, which the GUI takes as a click (GUI
@@ -104,7 +108,7 @@ public static class Host
 			Engine.Frame();
 		}
 		Input.ReleaseTouch();
-		Engine.Frame();
+		Wait(2 * Engine.FrameTime);
 	}
 
 	static GUI.Drawn FindButton(string name)
@@ -125,9 +129,10 @@ public static class Host
 		foreach (GameObject o in Engine.Objects.Where(o => o.active))
 		{
 			GUIText text = o.guiText;
-			if (text != null && text.enabled && text.text.Length > 0) s.Append("text ").Append(o.name).Append(": \"").Append(text.text.Trim()).Append("\"\n");
+			string path = o.transform.parent == null ? o.name : o.transform.parent.name + "/" + o.name;
+			if (text != null && text.enabled && text.text.Length > 0) s.Append("text ").Append(path).Append(": \"").Append(text.text.Trim()).Append("\"\n");
 			GUITexture texture = o.guiTexture;
-			if (texture != null && texture.enabled && texture.texture != null) s.Append("texture ").Append(o.name).Append(": (").Append(texture.texture.name).Append(")\n");
+			if (texture != null && texture.enabled && texture.texture != null) s.Append("texture ").Append(path).Append(": (").Append(texture.texture.name).Append(")\n");
 		}
 		foreach (string line in Engine.TakeOutput()) s.Append(line).Append('\n');
 		return s.ToString();

@@ -296,8 +296,7 @@ public class ChoiceMenu : Pages {
 			message.clearItems();	
 			Message.TypeButton[] buttons = new Message.TypeButton[]{ Message.TypeButton.tb_OK };
 			message.ConfigureMessage( "International teams are locked, you have to win an Amateur Cup!", buttons );
-			// A handler is added every time the message opens; clearItems does not appear to
-			// remove earlier handlers, so they may pile up.
+			// ConfigureMessage has dropped the earlier handlers, so this one alone answers.
 			message.click += new Message.EvtClickHandler( OnClickReturnMessage );
 			message.setShowing(true);
 		}else{

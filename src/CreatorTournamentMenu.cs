@@ -158,8 +158,7 @@ public class CreatorTournamentMenu : Menu {
 				// straight to player choice.
 				Message.TypeButton[] buttons = { Message.TypeButton.tb_Yes, Message.TypeButton.tb_No };
 				this.message.ConfigureMessage( "Are you sure you want to start a new tournament \n and overwrite the other one?", buttons );
-				// A handler is added on each click without removing the earlier one, so repeated
-				// clicks stack subscriptions.
+				// ConfigureMessage has dropped the earlier handlers, so this one alone answers.
 				this.message.click += new Message.EvtClickHandler( this.OnClickReturnMessage );				
 				this.message.setShowing( true );
 			}else{

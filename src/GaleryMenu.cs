@@ -262,7 +262,7 @@ public class GaleryMenu : Pages {
 	}
 
 	private void loadTrophys(){
-		
+		Galery.load();
 	}
 
 }

@@ -21,10 +21,10 @@ public class HelpMenu : Pages {
 	private bool gameCalled = false;
 	private MenuGame menuGame;
 	/// <summary>
-	/// Never assigned, so it stays 0; a touch that ends exactly where it began therefore still
-	/// counts as a forward swipe.
+	/// A swipe must cover 8% of the screen width to turn the page, as in Pages; a tap that does not
+	/// move turns nothing.
 	/// </summary>
-	private float fingerMovement;
+	private float fingerMovement = Screen.width * 0.08f;
 
 	
 	/// <summary>

@@ -241,8 +241,8 @@ public class InicialMenu : Menu{
 		this.message.clearItems ();
 		
 		Message.TypeButton[] types = new Message.TypeButton[]{Message.TypeButton.tb_later,Message.TypeButton.tb_Yes}; 
-		// Each configure call adds a handler with +=; clearItems comes before it, and the return
-		// handlers close the dialog.
+		// ConfigureMessage drops the handler of the dialog's earlier use (the quit prompt's, say), so
+		// only the handler attached after it answers; the return handlers close the dialog.
 		this.message.ConfigureMessage ("If you like JPingPong Table Tennis, rating!",types);
 		this.message.click += new Message.EvtClickHandler (this.OnClickReturnMessageRating);		
 		this.message.setShowing (true);

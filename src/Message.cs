@@ -40,6 +40,9 @@ public class Message : Menu {
     /// least one of No, Yes, OK, Buy or later, because the first button made is the layout anchor.
     /// </summary>
     public void ConfigureMessage(String aText, TypeButton[] aTypes) {
+        // The handlers of the dialog's earlier use are dropped, so only the one its caller attaches
+        // next answers this use.
+        click = null;
         GUISkin btSkin = MenuUtils.getSkin();
         Rect pos = new Rect(0,0,0,0);
         ItemMenu iMessage = new ItemMenu( ItemMenu.TypeComponent.cp_image_color, string.Empty);

@@ -266,8 +266,7 @@ public class SettingsGameMenu : Menu
                 {
                     message.ConfigureMessage("The glow scene is locked, you need to win a World Cup!", param);
                 }
-                // Handler is added each time the popup opens, so repeated clicks add more
-                // subscribers to message.click.
+                // ConfigureMessage has dropped the earlier handlers, so this one alone answers.
                 message.click += new Message.EvtClickHandler(OnClickReturnMessage);
                 message.setShowing(true);
             }
@@ -486,7 +485,7 @@ public class SettingsGameMenu : Menu
         {
             message.ConfigureMessage("The glow scene Not available in Lite version,\n  Buy now!", param);
         }
-        // As in OnClickPlay, another handler is added each time the popup opens.
+        // As in OnClickPlay, this handler alone answers the popup.
         message.click += new Message.EvtClickHandler(OnClickReturnMessageBuy);
         message.setShowing(true);
     }

@@ -35,6 +35,8 @@ namespace UnityEngine
 		/// <summary>Scene names in build order; set by the host.</summary>
 		public static string[] SceneNames = new string[0];
 		public static bool QuitRequested { get; private set; }
+		/// <summary>How many scenes have been loaded; the screen keeps the last frame drawn until the new scene draws.</summary>
+		public static int LoadCount { get; private set; }
 
 		public static void Log(string line) { output.Add(line); }
 		public static List<string> TakeOutput() { List<string> lines = new List<string>(output); output.Clear(); return lines; }
@@ -57,6 +59,7 @@ namespace UnityEngine
 			objects.RemoveAll(o => o.destroyed);
 			invokes.Clear(); coroutines.Clear(); destroys.Clear();
 			pendingLevel = -1;
+			LoadCount++;
 			Application.loadedLevel = index;
 			Application.loadedLevelName = SceneNames[index];
 			building = true;
