@@ -58,12 +58,12 @@ public static class Host
 		{
 			case "show": break;
 			case "wait": Wait(Number(w[1])); break;
-			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Wait(2 * Engine.FrameTime); break;
-			case "press": Input.Touch(TouchPhase.Began, Point(w, 1)); Wait(2 * Engine.FrameTime); break;
-			case "move": Input.Touch(TouchPhase.Moved, Point(w, 1)); Wait(2 * Engine.FrameTime); break;
-			case "release": Input.ReleaseTouch(); Wait(2 * Engine.FrameTime); break;
+			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Wait(2 * Engine.FrameTime, true); break;
+			case "press": Input.Touch(TouchPhase.Began, Point(w, 1)); Wait(2 * Engine.FrameTime, true); break;
+			case "move": Input.Touch(TouchPhase.Moved, Point(w, 1)); Wait(2 * Engine.FrameTime, true); break;
+			case "release": Input.ReleaseTouch(); Wait(2 * Engine.FrameTime, true); break;
 			case "swipe": Swipe(Point(w, 1), Point(w, 3), w.Length > 5 ? Number(w[5]) : 0.1f); break;
-			case "hit": Contacts.Hit(rest); Wait(2 * Engine.FrameTime); break;
+			case "hit": Contacts.Hit(rest); Wait(2 * Engine.FrameTime, true); break;
 			case "click":
 				float x, y;
 				if (w.Length == 3 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
@@ -80,10 +80,12 @@ public static class Host
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 	static Vector2 Point(string[] w, int at) { return new Vector2(Number(w[at]), Number(w[at + 1])); }
 
-	public static void Wait(float seconds)
+	// After a tap or a key, the frames stop at a scene load: the screen keeps showing the last
+	// frame drawn (Loading, say) until the next command.
+	static void Wait(float seconds, bool untilLoad = false)
 	{
 		int loads = Engine.LoadCount;
-		for (int frames = (int)Math.Round(seconds / Engine.FrameTime); frames > 0 && !Engine.QuitRequested && loads == Engine.LoadCount; frames--) Engine.Frame();
+		for (int frames = (int)Math.Round(seconds / Engine.FrameTime); frames > 0 && !Engine.QuitRequested && !(untilLoad && loads != Engine.LoadCount); frames--) Engine.Frame();
 	}
 
 	// A tap: the finger goes down and up at the point, which the GUI takes as a click (GUI
@@ -94,7 +96,7 @@ public static class Host
 		Engine.Frame();
 		GUI.Click(gui);
 		Input.ReleaseTouch();
-		Wait(2 * Engine.FrameTime);
+		Wait(2 * Engine.FrameTime, true);
 	}
 
 	static void Swipe(Vector2 from, Vector2 to, float seconds)
@@ -108,7 +110,7 @@ public static class Host
 			Engine.Frame();
 		}
 		Input.ReleaseTouch();
-		Wait(2 * Engine.FrameTime);
+		Wait(2 * Engine.FrameTime, true);
 	}
 
 	static GUI.Drawn FindButton(string name)
@@ -130,7 +132,7 @@ public static class Host
 		{
 			GUIText text = o.guiText;
 			string path = o.transform.parent == null ? o.name : o.transform.parent.name + "/" + o.name;
-			if (text != null && text.enabled && text.text.Length > 0) s.Append("text ").Append(path).Append(": \"").Append(text.text.Trim()).Append("\"\n");
+			if (text != null && text.enabled && text.text.Length > 0 && text.material.color.a > 0.05f) s.Append("text ").Append(path).Append(": \"").Append(text.text.Trim()).Append("\"\n");
 			GUITexture texture = o.guiTexture;
 			if (texture != null && texture.enabled && texture.texture != null) s.Append("texture ").Append(path).Append(": (").Append(texture.texture.name).Append(")\n");
 		}

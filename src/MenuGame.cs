@@ -25,6 +25,9 @@ public class MenuGame : MonoBehaviour
 	
 	private void OnDestroy()
 	{
+		// A rematch or a tournament leaves the scene without Back to menu, so the static sound
+		// handler is removed here too.
+		ItemMenu.playSound -= OnPlaySound;
 	}
 	
 	public void pause()
