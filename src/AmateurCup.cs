@@ -213,8 +213,8 @@ public class AmateurCup
             Directory.Delete( Application.persistentDataPath+"/"+ Global.rootTournaments +"AmateurCup", true);
         }
         Directory.CreateDirectory(Application.persistentDataPath+"/"+ Global.rootTournaments +"AmateurCup");
-        Directory.CreateDirectory(Application.persistentDataPath+"/"+ Global.rootTournaments +"AmateurCup/runPoint1");
-        Directory.CreateDirectory(Application.persistentDataPath+"/"+ Global.rootTournaments +"AmateurCup/runPoint2");
+        Directory.CreateDirectory(Application.persistentDataPath+"/"+ Global.rootTournaments +"AmateurCup/RunPoint1");
+        Directory.CreateDirectory(Application.persistentDataPath+"/"+ Global.rootTournaments +"AmateurCup/RunPoint2");
         Directory.CreateDirectory(Application.persistentDataPath+"/"+ Global.rootTournaments +"AmateurCup/Elimination");
     }
 

@@ -195,7 +195,7 @@ public class Elimination {
         }
 
         Jogo jogo = new Jogo();
-        XML.fileDelete(Global.rootTournaments+"/AmateurCup/elimination/scheduled.bin");
+        XML.fileDelete(Caminho + "scheduled.bin");
 		jogo.CaminhoMarcaJogo =Caminho;//diretorio usado no GravarAgenda
         // A slot stays -1 if no match of this Fase filled it.
         jogo.GravarAgenda(primeiroColocadoGrupo1, primeiroColocadoGrupo2, Fase + 1);

@@ -71,14 +71,13 @@ public class FluxogramMenu : Pages
 			Game.worldCup.Load();
 			fase = Game.worldCup.Fase;
 			configureElements();
-			// In the world cup a player who misses the quarter-finals has three phases left to
-			// run. Those three runs move the phase on to the end page.
-			if(fase == 4 && !Game.worldCup.PassouParaQuartasFinal())
+			// In the world cup a player who misses the quarter-finals, or loses one, has the
+			// phases left run at once, up to the end page.
+			if((fase == 4 || fase == 5) && !Game.worldCup.PassouParaQuartasFinal())
 			{
 				int[] pontuacao = new int[5];
-				Game.worldCup.ExecutaFase(pontuacao);
-				Game.worldCup.ExecutaFase(pontuacao);
-				Game.worldCup.ExecutaFase(pontuacao);
+				while(Game.worldCup.Fase < 7)
+					Game.worldCup.ExecutaFase(pontuacao);
 				fase = Game.worldCup.Fase;
 			}
 		}

@@ -163,7 +163,9 @@ public class RunPoint4
                 Team timeA = Team.RetornaTime(Convert.ToInt16(listaEventos[y]["idTimeA"].InnerText), Global.rootTournaments);
                 Team timeB = Team.RetornaTime(Convert.ToInt16(listaEventos[y]["idTimeB"].InnerText), Global.rootTournaments);
                 //Caso o jogador esteja presente altera apenas o que foi definido no método.
-                if ((timeA.Id != Id_Player) && (timeB.Id != Id_Player))
+                // A group without the player (Player false, Id_Player 0) simulates every match,
+                // Black's too, whose team id is 0.
+                if (!Player || ((timeA.Id != Id_Player) && (timeB.Id != Id_Player)))
                 {
                     int[] result = Jogo.ResolveJogo(timeA, timeB, ConfigCup.QtdSet, Caminho);
 

@@ -395,10 +395,10 @@ public class WorldCup
             System.IO.Directory.Delete(Application.persistentDataPath + "/" + Global.rootTournaments + "WorldCup", true);
         }
         System.IO.Directory.CreateDirectory(Application.persistentDataPath + "/" + Global.rootTournaments + "WorldCup");
-        System.IO.Directory.CreateDirectory(Application.persistentDataPath + "/" + Global.rootTournaments + "WorldCup/runPoint1");
-        System.IO.Directory.CreateDirectory(Application.persistentDataPath + "/" + Global.rootTournaments + "WorldCup/runPoint2");
-        System.IO.Directory.CreateDirectory(Application.persistentDataPath + "/" + Global.rootTournaments + "WorldCup/runPoint3");
-        System.IO.Directory.CreateDirectory(Application.persistentDataPath + "/" + Global.rootTournaments + "WorldCup/runPoint4");
+        System.IO.Directory.CreateDirectory(Application.persistentDataPath + "/" + Global.rootTournaments + "WorldCup/RunPoint1");
+        System.IO.Directory.CreateDirectory(Application.persistentDataPath + "/" + Global.rootTournaments + "WorldCup/RunPoint2");
+        System.IO.Directory.CreateDirectory(Application.persistentDataPath + "/" + Global.rootTournaments + "WorldCup/RunPoint3");
+        System.IO.Directory.CreateDirectory(Application.persistentDataPath + "/" + Global.rootTournaments + "WorldCup/RunPoint4");
         System.IO.Directory.CreateDirectory(Application.persistentDataPath + "/" + Global.rootTournaments + "WorldCup/Elimination");
     }
 

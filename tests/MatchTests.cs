@@ -118,6 +118,6 @@ public class MatchTests
 		Assert.NotNull(Engine.FindWithTag("ball").transform.Find("effect_trail(Clone)/effect_ball_trail"));
 		s.Run("wait 1.1");
 		Assert.NotEqual("0", digit.gameObject.renderer.material.mainTexture.name);
-		Assert.Empty(Engine.Objects.Where(o => o.name.StartsWith("effect")));
+		Assert.DoesNotContain(Engine.Objects, o => o.name.StartsWith("effect"));
 	}
 }
