@@ -48,6 +48,10 @@ public class CupTests
 		Assert.DoesNotContain("button \"PLAY\"", end);
 		Galery.load();
 		Assert.Equal(1, Galery.amateurTrophys.gold);
+
+		restarted.Run("click QUIT", "click Amateur Cup", "click New Game");
+		Assert.Contains("label \"Select Your Team\"", restarted.Run("click Yes"));
+		Assert.False(Game.amateurCup.TorneioAmateurCupEstaAndamento());
 	}
 
 	static readonly int[] Won = { 0, 2, 22, 0, 5 }, Lost = { 1, 0, 5, 2, 22 };
