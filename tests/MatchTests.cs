@@ -46,6 +46,7 @@ public class MatchTests
 		s.Run("click menugame_rematch", "wait 0.6");
 		Assert.Contains("text message: \"Game 1 (best of 3 )\"", s.Screen);
 		Assert.Equal(0.95f, Time.timeScale);
+		Assert.DoesNotContain("[error]", s.Run("key escape", "click menugame_resume"));
 	}
 
 	[Fact]
