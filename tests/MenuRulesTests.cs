@@ -28,6 +28,7 @@ public class MenuRulesTests
 	[Fact]
 	public void DifficultyAndBestOfCycle()
 	{
+		new Session();
 		Game.setDifficulty(3);
 		Assert.Equal("EASY", Game.getDifficulty());
 		Assert.Equal(0.95f, Time.timeScale);
