@@ -58,12 +58,12 @@ public static class Host
 		{
 			case "show": break;
 			case "wait": Wait(Number(w[1])); break;
-			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Wait(2 * Engine.FrameTime, true); break;
-			case "press": Input.Touch(TouchPhase.Began, Point(w, 1)); Wait(2 * Engine.FrameTime, true); break;
-			case "move": Input.Touch(TouchPhase.Moved, Point(w, 1)); Wait(2 * Engine.FrameTime, true); break;
-			case "release": Input.ReleaseTouch(); Wait(2 * Engine.FrameTime, true); break;
+			case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); Settle(); break;
+			case "press": Input.Touch(TouchPhase.Began, Point(w, 1)); Settle(); break;
+			case "move": Input.Touch(TouchPhase.Moved, Point(w, 1)); Settle(); break;
+			case "release": Input.ReleaseTouch(); Settle(); break;
 			case "swipe": Swipe(Point(w, 1), Point(w, 3), w.Length > 5 ? Number(w[5]) : 0.1f); break;
-			case "hit": Contacts.Hit(rest); Wait(2 * Engine.FrameTime, true); break;
+			case "hit": Contacts.Hit(rest); Settle(); break;
 			case "click":
 				float x, y;
 				if (w.Length == 3 && float.TryParse(w[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
@@ -80,13 +80,15 @@ public static class Host
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 	static Vector2 Point(string[] w, int at) { return new Vector2(Number(w[at]), Number(w[at + 1])); }
 
-	// After a tap or a key, the frames stop at a scene load: the screen keeps showing the last
-	// frame drawn (Loading, say) until the next command.
 	static void Wait(float seconds, bool untilLoad = false)
 	{
 		int loads = Engine.LoadCount;
 		for (int frames = (int)Math.Round(seconds / Engine.FrameTime); frames > 0 && !Engine.QuitRequested && !(untilLoad && loads != Engine.LoadCount); frames--) Engine.Frame();
 	}
+
+	// After a tap, a touch, a key or a contact, two frames let the screen show its effect; they stop
+	// at a scene load, so the screen keeps showing the last frame drawn (Loading, say).
+	static void Settle() { Wait(2 * Engine.FrameTime, true); }
 
 	// A tap: the finger goes down and up at the point, which the GUI takes as a click (GUI
 	// coordinates have their origin at the top left, touches at the bottom left).
@@ -96,7 +98,7 @@ public static class Host
 		Engine.Frame();
 		GUI.Click(gui);
 		Input.ReleaseTouch();
-		Wait(2 * Engine.FrameTime, true);
+		Settle();
 	}
 
 	static void Swipe(Vector2 from, Vector2 to, float seconds)
@@ -110,7 +112,7 @@ public static class Host
 			Engine.Frame();
 		}
 		Input.ReleaseTouch();
-		Wait(2 * Engine.FrameTime, true);
+		Settle();
 	}
 
 	static GUI.Drawn FindButton(string name)

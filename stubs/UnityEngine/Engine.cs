@@ -292,7 +292,6 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key) { pressed = key; }
 		public static void Touch(TouchPhase phase, Vector2 position) { queued = new Touch { fingerId = 0, phase = phase, position = position }; }
 		public static void ReleaseTouch() { Touch(TouchPhase.Ended, heldAt); }
-		public static bool TouchHeld { get { return held; } }
 
 		internal static void Clear() { current = new Touch[0]; queued = null; held = false; pressed = down = KeyCode.None; }
 
