@@ -151,8 +151,8 @@ public class EliminationWorld
 
     /// <summary>
     /// Resolves every scheduled match of the current phase, writes the next phase's schedule, and
-    /// after the finals writes the placings. Result[0] == 0 means the player's match was won by
-    /// side A (idTimeA). The AI matches use ResolveJogo's result the same way.
+    /// after the finals writes the placings. Result[0] == 0 means the player won the player's
+    /// match, whichever side the player is on. In the AI matches ResolveJogo's 0 means side A won.
     /// </summary>
     public void ExecutaFase(int[] Result)
     {
@@ -324,8 +324,8 @@ public class EliminationWorld
                 }
                 else
                 {
-                    // Player is side B, so Result[0] == 0 means side A, the opponent, won. The
-                    // player is then recorded as the loser.
+                    // Player is side B; Result[0] == 0 still means the player won, so the player is
+                    // recorded as the winner and side A as the loser.
                     if (Result[0] == 0)
                     {
                         if (_w1 == 0)

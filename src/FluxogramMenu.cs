@@ -51,8 +51,8 @@ public class FluxogramMenu : Pages
 			Game.amateurCup = new AmateurCup();
 			Game.amateurCup.Load();
 			fase = Game.amateurCup.Fase;
-			// This runs before the early finish below, so the PLAY button follows the phase that
-			// was loaded. The phase reached afterwards is not used here.
+			// This runs before the early finish below, which builds the elements again, so the
+			// PLAY button follows the phase that is shown.
 			configureElements();
 			// At phase 4 a player who did not reach the semi-final is out. The remaining two
 			// phases run with an all-zero score array. The phase is then read again, so the screen
@@ -63,6 +63,7 @@ public class FluxogramMenu : Pages
 		       	Game.amateurCup.ExecutaFase(pontuacao);
 		       	Game.amateurCup.ExecutaFase(pontuacao);
 				fase = Game.amateurCup.Fase;
+				configureElements();
 			}
 		}
 		else  if(Game.typeGame == Game.TypeGame.tg_world)
@@ -79,6 +80,7 @@ public class FluxogramMenu : Pages
 				while(Game.worldCup.Fase < 7)
 					Game.worldCup.ExecutaFase(pontuacao);
 				fase = Game.worldCup.Fase;
+				configureElements();
 			}
 		}
 		

@@ -34,16 +34,15 @@ public class FuncoesXml
 
                 // Any id of zero or below resets the count and stops the scan, so the result is
                 // then 1 whatever larger ids were seen before it.
-                if (Convert.ToInt16(listaId[i]["id"].InnerText) <= 0)
+                if (Convert.ToInt32(listaId[i]["id"].InnerText) <= 0)
                 {
                     tempId = 0;
                     break;
                 }
 
-                // Convert.ToInt16 throws OverflowException for ids above 32767.
-                if (Convert.ToInt16(listaId[i]["id"].InnerText) > tempId)
+                if (Convert.ToInt32(listaId[i]["id"].InnerText) > tempId)
                 {
-                    tempId = Convert.ToInt16(listaId[i]["id"].InnerText);
+                    tempId = Convert.ToInt32(listaId[i]["id"].InnerText);
                 }
             }
             return tempId + 1;

@@ -91,15 +91,15 @@ public class Set
     }
 
     /// <summary>
-    /// Reads set.bin through a plain XmlDocument under the "setPai" root. An id with no record
-    /// leaves linha null and the next reads throw.
+    /// Reads set.bin, decrypted through the XML class as SalvaSet writes it, under the "setPai"
+    /// root. An id with no record leaves linha null and the next reads throw.
     /// </summary>
     public void Carrega(int _id)
     {
-        XmlDocument xmlBase = new XmlDocument();
+        XML xmlBase = new XML(Caminho);
         // A null resolver keeps the load from fetching external entities or DTDs.
         xmlBase.XmlResolver = null;
-        xmlBase.Load(Caminho);
+        xmlBase.LoadDecrypt();
         XmlNode linha = xmlBase.SelectSingleNode(string.Format("/setPai/set[id={0}]", _id));
         this.Id = _id;
         // Convert.ToInt16 limits these fields to values up to 32767.

@@ -53,10 +53,10 @@ public class Team{
         for (int i = 0; i < Global.teamsList.Count; i++) {
             t = (Team)Global.teamsList[i];
             if (t.Nome.Equals(aName)) {
-                break;
+                return t;
             }
         }
-        return t;
+        return null;
     }
 
     public static Team loadTeam(int aId) {
@@ -64,10 +64,10 @@ public class Team{
         for (int i = 0; i < Global.teamsList.Count; i++) {
             t = (Team)Global.teamsList[i];
             if (t.Id==aId) {
-                break;
+                return t;
             }
         }
-        return t;
+        return null;
     }
 
     public static ArrayList loadTeams() {

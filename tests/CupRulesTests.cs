@@ -71,5 +71,9 @@ public class CupRulesTests
 		group.Load();
 		group.ExecutaFase(Lost);
 		Assert.Equal(2, FuncoesXml.CarregaLista(folder + "game.bin", "jogo").Count);
+		Set set = new Set();
+		set.Caminho = folder;
+		set.Carrega(1);
+		Assert.Equal(1, set.IdJogo);
 	}
 }

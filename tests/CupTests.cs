@@ -104,13 +104,17 @@ public class CupTests
 	{
 		Session s = World();
 		for (int phase = 1; phase <= 3; phase++) AfterMatch(s, Won);
-		Assert.Contains("label \"GAME OVER!\"", AfterMatch(s, Lost));
+		string over = AfterMatch(s, Lost);
+		Assert.Contains("label \"GAME OVER!\"", over);
+		Assert.DoesNotContain("button \"PLAY\"", over);
 		Assert.Equal(7, Game.worldCup.Fase);
 
 		Session amateur = new Session();
 		amateur.Run("click Amateur Cup", "click New Game", "click Red", "click OK");
 		for (int phase = 1; phase < 3; phase++) AfterMatch(amateur, Lost);
-		Assert.Contains("label \"GAME OVER!\"", AfterMatch(amateur, Lost));
+		over = AfterMatch(amateur, Lost);
+		Assert.Contains("label \"GAME OVER!\"", over);
+		Assert.DoesNotContain("button \"PLAY\"", over);
 		Assert.Equal(6, Game.amateurCup.Fase);
 		Assert.Equal(-1, Game.amateurCup.Elimination1.RetornaClassificaoPlayer());
 	}
