@@ -217,7 +217,7 @@ public class ComboBoxMenu : ItemMenu {
             incVertical = 0;
         }
 
-        Rect dimenComboBox = new Rect( size_x + this.getDimension().x + incHorizontal, this.getDimension().y + this.label.getDimension().height, comboWidth, comboHeight );
+        Rect dimenComboBox = new Rect( size_x + this.getDimension().x + incHorizontal, this.getDimension().y + this.label.getDimension().height + incVertical, comboWidth, comboHeight );
 
         //..
         GUISkin skin = MenuUtils.getSkin();
@@ -245,13 +245,15 @@ public class ComboBoxMenu : ItemMenu {
     //-----
     private void OnClickLeft( string aEvent ) {
         this.prior();                  
-        change( activeItem );
+        if( change != null )
+            change( activeItem );
     }
     
     //-----
     private void OnClickRight( string aEvent ) {
         this.next();
-        change( activeItem );
+        if( change != null )
+            change( activeItem );
     }
 
     //-----

@@ -66,10 +66,9 @@ public class ConfigMenu : Menu {
     //..
     private string ConfigDifficulty( bool aChange ) {
         if( aChange ) {
-            // Post-increment passes the old value to setDifficulty while the field itself moves up
-            // by one; values above 1 return to 0.
+            // Moves up by one; values above 1 return to 0.
             if( Game.difficulty <= 1 ) {
-                Game.setDifficulty( Game.difficulty++ );                  
+                Game.setDifficulty( Game.difficulty + 1 );                  
             }
             else {
                 Game.setDifficulty( Game.difficulty = 0 );

@@ -150,9 +150,8 @@ public class GaleryMenu : Pages {
 		ItemMenu labelAmount = new ItemMenu (ItemMenu.TypeComponent.cp_label, "gold");
 		rLabel.width = MenuUtils.calculateFont (text, "LabelHead").x;
 		rLabel.height = MenuUtils.calculateFont (text, "LabelHead").y;
-		// The offset subtracts half the label height, not half its width, so longer counts such as
-		// "x 10" reach further right of centre.
-		rLabel.x = buttonMedal.getDimension ().x + buttonMedal.getDimension ().width * 0.5f - rLabel.height*0.5f;
+		// Half the label width is subtracted, so each count is centred under its trophy.
+		rLabel.x = buttonMedal.getDimension ().x + buttonMedal.getDimension ().width * 0.5f - rLabel.width*0.5f;
 		// One label y for all three counts: it is set only here, and the silver and bronze labels
 		// reuse rLabel, so every count sits just below the bottom edge shared by the trophies.
 		rLabel.y = (buttonMedal.getDimension ().y + buttonMedal.getDimension ().height) + rLabel.height*0.3f;
@@ -165,7 +164,7 @@ public class GaleryMenu : Pages {
 		ItemMenu labelAmount2 = new ItemMenu (ItemMenu.TypeComponent.cp_label, "silver");
 		rLabel.width = MenuUtils.calculateFont (text, "LabelHead").x;
 		rLabel.height = MenuUtils.calculateFont (text, "LabelHead").y;
-		rLabel.x = buttonMedal2.getDimension ().x + buttonMedal2.getDimension ().width * 0.5f - rLabel.height*0.5f;
+		rLabel.x = buttonMedal2.getDimension ().x + buttonMedal2.getDimension ().width * 0.5f - rLabel.width*0.5f;
 		labelAmount2.configureGUI (rLabel, text, skin);
 		this.page (0).AddItem (labelAmount2);
 		
@@ -173,7 +172,7 @@ public class GaleryMenu : Pages {
 		ItemMenu labelAmount3 = new ItemMenu (ItemMenu.TypeComponent.cp_label, "bronze");
 		rLabel.width = MenuUtils.calculateFont (text, "LabelHead").x;
 		rLabel.height = MenuUtils.calculateFont (text, "LabelHead").y;
-		rLabel.x = buttonMedal3.getDimension ().x + buttonMedal3.getDimension ().width * 0.5f - rLabel.height*0.5f;
+		rLabel.x = buttonMedal3.getDimension ().x + buttonMedal3.getDimension ().width * 0.5f - rLabel.width*0.5f;
 		labelAmount3.configureGUI (rLabel, text, skin);
 		this.page (0).AddItem (labelAmount3);
 		
@@ -232,7 +231,7 @@ public class GaleryMenu : Pages {
 		ItemMenu labelAmount = new ItemMenu (ItemMenu.TypeComponent.cp_label, "gold");
 		rLabel.width = MenuUtils.calculateFont (text, "LabelHead").x;
 		rLabel.height = MenuUtils.calculateFont (text, "LabelHead").y;
-		rLabel.x = buttonMedal.getDimension ().x + buttonMedal.getDimension ().width * 0.5f - rLabel.height*0.5f;
+		rLabel.x = buttonMedal.getDimension ().x + buttonMedal.getDimension ().width * 0.5f - rLabel.width*0.5f;
 		rLabel.y = (buttonMedal.getDimension ().y + buttonMedal.getDimension ().height) + rLabel.height*0.3f;
 		labelAmount.configureGUI (rLabel, text, skin);
 		this.page (1).AddItem (labelAmount);
@@ -241,7 +240,7 @@ public class GaleryMenu : Pages {
 		ItemMenu labelAmount2 = new ItemMenu (ItemMenu.TypeComponent.cp_label, "silver");
 		rLabel.width = MenuUtils.calculateFont (text, "LabelHead").x;
 		rLabel.height = MenuUtils.calculateFont (text, "LabelHead").y;
-		rLabel.x = buttonMedal2.getDimension ().x + buttonMedal2.getDimension ().width * 0.5f - rLabel.height*0.5f;
+		rLabel.x = buttonMedal2.getDimension ().x + buttonMedal2.getDimension ().width * 0.5f - rLabel.width*0.5f;
 		labelAmount2.configureGUI (rLabel, text, skin);
 		this.page (1).AddItem (labelAmount2);
 		
@@ -249,7 +248,7 @@ public class GaleryMenu : Pages {
 		ItemMenu labelAmount3 = new ItemMenu (ItemMenu.TypeComponent.cp_label, "bronze");
 		rLabel.width = MenuUtils.calculateFont (text, "LabelHead").x;
 		rLabel.height = MenuUtils.calculateFont (text, "LabelHead").y;
-		rLabel.x = buttonMedal3.getDimension ().x + buttonMedal3.getDimension ().width * 0.5f - rLabel.height*0.5f;
+		rLabel.x = buttonMedal3.getDimension ().x + buttonMedal3.getDimension ().width * 0.5f - rLabel.width*0.5f;
 		labelAmount3.configureGUI (rLabel, text, skin);
 		this.page (1).AddItem (labelAmount3);
 		

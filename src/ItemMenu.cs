@@ -155,10 +155,11 @@ public class ItemMenu
 
         if (pressed)
         {
-            // Both click and playSound must have subscribers, or a press throws a
-            // NullReferenceException.
-            click(eventName);
-            playSound();
+            // A press with no click or sound handler subscribed still returns true.
+            if (click != null)
+                click(eventName);
+            if (playSound != null)
+                playSound();
             return true;
         }
         return false;

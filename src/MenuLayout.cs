@@ -109,7 +109,7 @@ public class MenuLayout
         else
         {
             // Fixed mode centres every item on the first item's height, so all items land on the
-            // same y.
+            // same y, counted from aBase.y.
             position = (aBase.height * 0.5f) - (itensLength * 0.5f);
         }
         // Abs turns overflow (items larger than the base) into positive gaps instead of overlap,
@@ -126,8 +126,7 @@ public class MenuLayout
             }
             else
             {
-                // Fixed mode gives a y relative to 0, not to aBase.y.
-                y = position;
+                y = position + aBase.y;
             }
 
             item.setDimension(item.getDimension().x, y);

@@ -69,7 +69,8 @@ public class MatchTests
 		s.Run("key escape");
 		Assert.Contains("label \"Back to menu?\"", s.Run("click menugame_back"));
 		Assert.Contains("(menugame_resume)", s.Run("click No"));
-		s.Run("click menugame_back", "click Yes", "wait 0.1");
+		Assert.DoesNotContain("[error]", s.Run("click menugame_back", "click Yes"));
+		s.Run("wait 0.1");
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.Contains("button \"Amateur Cup\"", s.Screen);
 	}

@@ -37,6 +37,8 @@ public class MenuRulesTests
 		Assert.Equal(1.1f, Time.timeScale);
 		Game.addDifficulty();
 		Assert.Equal(0, Game.difficulty);
+		new ConfigMenu(0, null, null).OnButtonEvents("difficulty");
+		Assert.Equal(1, Game.difficulty);
 		Game.bestOf = 3;
 		Assert.Equal(new[] { 5, 3 }, new[] { Game.changeBestOf(), Game.changeBestOf() });
 	}
