@@ -293,8 +293,8 @@ public class Bola : MonoBehaviour
                 
                 GameObject temp = (GameObject)MonoBehaviour.Instantiate(effect_trail);
                 Transform _t = temp.transform.Find("effect_ball_trail");
-                _t.particleEmitter.minEmission = 400 * (qualTempo);
-                _t.particleEmitter.maxEmission = 300 * (qualTempo);
+                _t.particleEmitter.minEmission = 300 * (qualTempo);
+                _t.particleEmitter.maxEmission = 400 * (qualTempo);
                 temp.transform.parent = transform;
                 temp.transform.localPosition = Vector3.zero;
             }

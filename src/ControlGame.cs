@@ -164,8 +164,8 @@ public class ControlGame : MonoBehaviour
 	/// </summary>
 	private void rules()
 	{
-		// foul only records which check fired last. Several checks can fire on the same pair, and
-		// then eventGame runs more than once.
+		// foul records which check fired. Rules 12 and 13 return at once, so rules 8 and 9, which
+		// judge the same pair, do not give a second point for it.
 		foul = " ";
 		
 		//verification uses the last variations of the collisions.
@@ -194,10 +194,12 @@ public class ControlGame : MonoBehaviour
 			if(tocouNet_old && tocouRacket && movePlayerOLD == movePlayer){							//rule 12 check
 				eventGame(TypeEvent.te_point, Global.invertPlayer(movePlayerOLD));
 				foul = "regra 12";
+				return;
 			}
 			if(tocouTable_old && tocouRacket && movePlayerOLD == movePlayer){ 							//rule 13 check
 				eventGame(TypeEvent.te_point, Global.invertPlayer(movePlayerOLD));
 				foul = "regra 13";
+				return;
 			}
 			// Two racket contacts in a row lose the point for the player who touched last, whether
 			// both contacts came from one racket or from both.
@@ -461,6 +463,8 @@ public class ControlGame : MonoBehaviour
 		initMove();
 		
 		if (aEvent == TypeEvent.te_repeatService) {	//repeats service
+			// A let does not count as a service: setService counts it again.
+			countServices--;
 			setService (lastPlayerServer);
 		} else if (aEvent == TypeEvent.te_newSet) {	//change the server
 			// Each new set is served first by the player who did not open the previous set.

@@ -254,7 +254,7 @@ public class Cpu : MonoBehaviour
 		
 		float newDestineX = 0f;
 		//This variable calculates the area where the CPU player will diminish the move
-		float partAttack = (extentsTablePlayer.x - extentsTablePlayer.x * 0.2f) * (Attack / 10); 
+		float partAttack = (extentsTablePlayer.x - extentsTablePlayer.x * 0.2f) * (Attack / 10f); 
 		//define the area of that the CPU is now
 		float inicialLimitAttack = Mathf.Clamp(aPosPlayer.x - partAttack, inicialLimitTablePlayer_X, finalLimitTablePlayer_X); 
 		

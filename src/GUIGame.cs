@@ -78,6 +78,8 @@ public class GUIGame : MonoBehaviour {
 		// Zeroing position and scale keeps the legacy GUIText/GUITexture children placed purely by
 		// pixelInset and pixelOffset.
 		guiPoints_R.transform.position = Vector3.zero;
+		guiPoints_R.transform.localScale = Vector3.zero;
+		guiPoints_L.transform.position = Vector3.zero;
 		guiPoints_L.transform.localScale = Vector3.zero;
 		transform.position = Vector3.zero;
 		transform.localScale = Vector3.zero;

@@ -273,8 +273,11 @@ public class Racket  {
 						_position.z = posBall.z;	
 				}
 				
-				// Aims height at where the ball will be 0.05 s ahead.
+				// Aims height at where the ball will be 0.05 s ahead; the move below starts from
+				// that height and keeps it.
 				translatePositionY(posRacket, futureBallY(0.05f, posBall, xRigidbodyBall.velocity));
+				posRacket = xRigidbody.position;
+				_position.y = posRacket.y;
 				
 				float rotationSide = racketRotationSide();
 				if(side == Global.side_right)
