@@ -78,27 +78,28 @@ public class MatchTests
 	// A serve whose swing is held long enough to strike; the rally then leaves the server's side,
 	// the CPU returns and the player returns.
 	static readonly string[] HeldServe = { "press 600 200", "release", "wait 0.4", "press 600 200", "wait 0.2", "hit Racket_R", "release" };
-	static readonly string[] Rally = { "hit Table_R", "wait 0.4", "hit Table_L", "hit Racket_L", "hit Table_R", "hit Racket_R" };
+	static readonly string[] ServeAndRally = HeldServe.Concat(new[] { "hit Table_R", "wait 0.4", "hit Table_L", "hit Racket_L", "hit Table_R", "hit Racket_R" }).ToArray();
 
 	[Fact]
 	public void ANetServeIsReplayedAndEachFaultOfOneRacketLosesOnePoint()
 	{
 		Session s = Friendly();
-		s.Run("press 600 200", "release", "wait 0.4", "press 600 200", "wait 0.2");
+		// The toss and the held swing, before the strike: the racket follows the ball's height.
+		s.Run(HeldServe.Take(5).ToArray());
 		Assert.True(Engine.FindWithTag("Racket_R").transform.position.y < 0f);
-		s.Run("hit Racket_R", "release", "hit Table_R", "hit Net", "wait 2.2");
+		s.Run(HeldServe.Skip(5).Concat(new[] { "hit Table_R", "hit Net", "wait 2.2" }).ToArray());
 		Assert.Contains("text points_L/flag_and_points: \"0\"", s.Screen);
 		Assert.True(Player().racket.getIsServing());
-		s.Run(HeldServe.Concat(Rally).ToArray());
+		s.Run(ServeAndRally);
 		Assert.Contains("text message: \"Point lost\"", s.Run("hit Table_L", "wait 0.2", "hit Racket_R"));
 		Assert.Contains("text points_L/flag_and_points: \"1\"", s.Screen);
 		s.Run("wait 2.2");
 		Assert.True(Player().racket.getIsServing());
-		s.Run(HeldServe.Concat(Rally).ToArray());
+		s.Run(ServeAndRally);
 		Assert.Contains("text points_L/flag_and_points: \"2\"", s.Run("hit Net", "wait 0.2", "hit Racket_R", "wait 2.2"));
 		WinPoint(s);
 		WinPoint(s);
-		s.Run(HeldServe.Concat(Rally).ToArray());
+		s.Run(ServeAndRally);
 		Assert.Contains("text message: \"Point lost\"", s.Run("wait 0.2", "hit Racket_R"));
 		Assert.Contains("text points_L/flag_and_points: \"3\"", s.Screen);
 	}
