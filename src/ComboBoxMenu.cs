@@ -147,7 +147,7 @@ public class ComboBoxMenu : ItemMenu {
     //-----
     public bool getActiveItemLocked() {
         ItemCombo itemCombo = ( ItemCombo )this.listItems[ this.activeItem ];
-        return ( itemCombo.isLock || itemCombo.isShop ? true : false );
+        return ( itemCombo.isLock || itemCombo.isShop );
     }
 
     //-----

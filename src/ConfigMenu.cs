@@ -27,7 +27,7 @@ public class ConfigMenu : Menu {
         this.buttonBestOf = new ItemMenu( ItemMenu.TypeComponent.cp_button, "bestOf" );
         rect.width = width;
         rect.height = height;
-        rect.x = 0; ;
+        rect.x = 0;
         rect.y = 0;
         this.buttonBestOf.configureGUI( rect, "Best Of: \n" + ConfigBestOf( false ) );
         this.AddItem( buttonBestOf );

@@ -182,7 +182,7 @@ public class CreatorTournamentMenu : Menu {
 			// Load first so IdPlayer and ConfigCup hold the saved values before team, difficulty
 			// and match length are taken from them.
 			Game.amateurCup.Load();
-			Team playerTeam = Team.loadTeam( (int)Game.amateurCup.IdPlayer );
+			Team playerTeam = Team.loadTeam( Game.amateurCup.IdPlayer );
 			Game.setPlayerTeam( playerTeam.Nome );
 			Game.setDifficulty( Game.amateurCup.ConfigCup.Nivel );
 			Game.bestOf = Game.amateurCup.ConfigCup.QtdSet;
@@ -190,7 +190,7 @@ public class CreatorTournamentMenu : Menu {
 		}
 		else if( Game.typeGame == Game.TypeGame.tg_world ){//Se o campeonato atual for o da Copa do Mundo
 			Game.worldCup.Load();
-			Team playerTeam = Team.loadTeam( (int)Game.worldCup.IdPlayer );
+			Team playerTeam = Team.loadTeam( Game.worldCup.IdPlayer );
 			Game.setPlayerTeam( playerTeam.Nome );
 			Game.setDifficulty( Game.worldCup.ConfigCup.Nivel );
 			Game.bestOf = Game.worldCup.ConfigCup.QtdSet;

@@ -266,17 +266,17 @@ public class FluxogramMenu : Pages
 		
 		// The player's team is marked by comparing names. This relies on the team name matching
 		// the names held in the group results.
-		string nameTeamPlayer = Team.loadTeam((int)Game.amateurCup.IdPlayer).Nome;
+		string nameTeamPlayer = Team.loadTeam(Game.amateurCup.IdPlayer).Nome;
 		
 		//TROPHY
 		Texture2D texture;
 		if(aLoad)
 		{
-			texture = Resources.Load("GUI/tournaments/objects/trophy_Amateur_gold") as Texture2D;;
+			texture = Resources.Load("GUI/tournaments/objects/trophy_Amateur_gold") as Texture2D;
 		}			
 		else
 		{
-			texture = Resources.Load("GUI/tournaments/objects/tornament_Trophy_none") as Texture2D;;				
+			texture = Resources.Load("GUI/tournaments/objects/tornament_Trophy_none") as Texture2D;				
 		}
 		
 		//ARROW
@@ -481,7 +481,7 @@ public class FluxogramMenu : Pages
 		bool loadSemiFinal = aFase > 3;
 		bool loadFinal = aFase >= 5;
 		
-		string nomeTimePlayer = Team.loadTeam((int)Game.worldCup.IdPlayer).Nome;
+		string nomeTimePlayer = Team.loadTeam(Game.worldCup.IdPlayer).Nome;
 		ArrayList keysOitavas = Game.worldCup.RetornaTimesQuarta();
 		// Four null slots stay in place unless the winners are loaded. They are only read when
 		// loadFinal is true.
@@ -500,11 +500,11 @@ public class FluxogramMenu : Pages
 		Texture2D texture;
 		if(loadSemiFinal)
 		{
-			texture = Resources.Load("GUI/tournaments/objects/trophy_world_gold") as Texture2D;;
+			texture = Resources.Load("GUI/tournaments/objects/trophy_world_gold") as Texture2D;
 		}			
 		else
 		{
-			texture = Resources.Load("GUI/tournaments/objects/tornament_Trophy_none") as Texture2D;;				
+			texture = Resources.Load("GUI/tournaments/objects/tornament_Trophy_none") as Texture2D;				
 		}
 		
 		//ARROW
@@ -721,27 +721,27 @@ public class FluxogramMenu : Pages
 		
 		if(Game.typeGame == Game.TypeGame.tg_amateur)
 		{
-			nomeTimePlayer = Team.loadTeam((int)Game.amateurCup.IdPlayer).Nome;
+			nomeTimePlayer = Team.loadTeam(Game.amateurCup.IdPlayer).Nome;
 		}
 		else
 		{
-			nomeTimePlayer = Team.loadTeam((int)Game.worldCup.IdPlayer).Nome;
+			nomeTimePlayer = Team.loadTeam(Game.worldCup.IdPlayer).Nome;
 		}
 		
 		if(aLoad)
 		{
 			if(Game.typeGame == Game.TypeGame.tg_amateur)
 			{
-				texture = Resources.Load("GUI/tournaments/objects/trophy_Amateur_gold") as Texture2D;;
+				texture = Resources.Load("GUI/tournaments/objects/trophy_Amateur_gold") as Texture2D;
 			}
 			else
 			{
-				texture = Resources.Load("GUI/tournaments/objects/trophy_world_gold") as Texture2D;;
+				texture = Resources.Load("GUI/tournaments/objects/trophy_world_gold") as Texture2D;
 			}
 		}			
 		else
 		{
-			texture = Resources.Load("GUI/tournaments/objects/tornament_Trophy_none") as Texture2D;;				
+			texture = Resources.Load("GUI/tournaments/objects/tornament_Trophy_none") as Texture2D;				
 		}
 		//ARROW
 		Texture2D textureArrow = Resources.Load("GUI/tournaments/objects/tournament_Line") as Texture2D;
@@ -936,11 +936,11 @@ public class FluxogramMenu : Pages
 		string nomeTimePlayer = string.Empty;
 		if(isAmateur)
 		{
-			 nomeTimePlayer = Team.loadTeam((int)Game.amateurCup.IdPlayer).Nome;
+			 nomeTimePlayer = Team.loadTeam(Game.amateurCup.IdPlayer).Nome;
 		}
 		else
 		{
-			nomeTimePlayer = Team.loadTeam((int)Game.worldCup.IdPlayer).Nome;
+			nomeTimePlayer = Team.loadTeam(Game.worldCup.IdPlayer).Nome;
 		}
 		
 		//Resultados das chaves classificatorias
@@ -1353,7 +1353,7 @@ public class FluxogramMenu : Pages
 				}				
 			}
 			// The scene is chosen by build index, taken from the cup's Cenario value.
-			Application.LoadLevel((int)Game.amateurCup.Cenario);	
+			Application.LoadLevel(Game.amateurCup.Cenario);	
 		}
 		//CHANGE WORLD
 		else if(Game.typeGame == Game.TypeGame.tg_world)
@@ -1361,7 +1361,7 @@ public class FluxogramMenu : Pages
 			Game.setCpuTeam(Game.worldCup.retornaAdversario().Nome);
 			System.GC.Collect();
 			manager.setIndexMenuCurrent(this, MenuManager.MenuName.mn_loading);
-			Application.LoadLevel((int)Game.worldCup.Cenario);	
+			Application.LoadLevel(Game.worldCup.Cenario);	
 		}
 	}
 		

@@ -115,7 +115,7 @@ public class GaleryMenu : Pages {
 		buttonMedal2.configureImage (r, "", Resources.Load ("GUI/tournaments/objects/trophy_Amateur_silver") as Texture2D);
 		this.page (0).AddItem (buttonMedal2);
 		
-		r.height = getDimension ().height * 0.5f;;
+		r.height = getDimension ().height * 0.5f;
 		r.width = r.height * 0.7f;
 		r.x = 0;
 		r.y = 0;
@@ -202,7 +202,7 @@ public class GaleryMenu : Pages {
 		buttonMedal2.configureImage (r, "", Resources.Load ("GUI/tournaments/objects/trophy_world_silver") as Texture2D);
 		this.page (1).AddItem (buttonMedal2);
 		
-		r.height = getDimension ().height * 0.5f;;
+		r.height = getDimension ().height * 0.5f;
 		r.width = r.height * 0.7f;
 		r.x = 0;
 		r.y = 0;

@@ -188,7 +188,7 @@ public class MenuGame : MonoBehaviour
 		// The score strip is drawn only when setScoring was called before pause; the right
 		// player's sets are passed as the player's and the left as the opponent's.
 		if(scoring != null)
-			createScore((int)scoring.getSetsPlayerR(), (int)scoring.getSetsPlayerL());
+			createScore(scoring.getSetsPlayerR(), scoring.getSetsPlayerL());
 	}
 	
 	private void OnGUI()

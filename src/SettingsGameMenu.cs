@@ -287,7 +287,7 @@ public class SettingsGameMenu : Menu
                 byte count = 1;
                 for (byte i = 0; i < 8; i++)
                 {
-                    if ((byte)Game.getPlayerTeam().Id != i)
+                    if (Game.getPlayerTeam().Id != i)
                     {
                         teams[count] = i;
                         count++;
@@ -308,7 +308,7 @@ public class SettingsGameMenu : Menu
                 byte count = 1;
                 for (byte i = 8; i < 24; i++)
                 {
-                    if ((byte)Game.getPlayerTeam().Id != i)
+                    if (Game.getPlayerTeam().Id != i)
                     {
                         teams[count] = i;
                         count++;
