@@ -110,12 +110,12 @@ public class Bola : MonoBehaviour
         OnCollision(collision.gameObject.tag, false);
         if (collision.gameObject.CompareTag("Table_R") || collision.gameObject.CompareTag("Table_L"))
         {
-            int i = -1;
+            int side = Global.side_left;
             if (collision.gameObject.CompareTag("Table_R"))
             {
-                i = 1;
+                side = Global.side_right;
             }
-            controlGame.collisionBalltable(i);
+            controlGame.collisionBalltable(side);
 
             // A bounce on the table ends the spin force until the next racket hit.
             isEffectOn = false;
@@ -144,12 +144,12 @@ public class Bola : MonoBehaviour
             {
                 OnCollision(other.gameObject.tag, true);
             }
-            int i = -1;
+            int side = Global.side_left;
             if (other.gameObject.CompareTag("Racket_R"))
             {
-                i = 1;
+                side = Global.side_right;
             }
-            if (i == 1)
+            if (side == Global.side_right)
             {
                 // The racket's own handler runs even for repeated hits that were filtered above.
                 RacketObject_R.collisionBall();

@@ -262,7 +262,7 @@ public class Cpu : MonoBehaviour
 		float attackPlayer_R = aPosPlayer.x + partAttack * Attack / 10f;
 		
 		//calculates the destination
-		int sideDestine = -1;
+		int sideDestine = Global.side_left;
 		
 		// Range(1, 3) returns 1 or 2, which gives a 50/50 choice of side.
 		int prob = Random.Range (1, 3);

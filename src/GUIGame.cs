@@ -107,11 +107,11 @@ public class GUIGame : MonoBehaviour {
 		anim_list = new AnimManager();
 		// All phases start together on playAll; their durations, not a sequence, decide which one
 		// Update sees as playing.
-		anim_list.Add("stayIN", 	acuma, 	Animations.TypeAnimation.ta_once );
-		anim_list.Add("moveIN", 	acuma, 	Animations.TypeAnimation.ta_once );
+		anim_list.Add(GUIGameAnimation.STAY_IN, 	acuma, 	Animations.TypeAnimation.ta_once );
+		anim_list.Add(GUIGameAnimation.MOVE_IN, 	acuma, 	Animations.TypeAnimation.ta_once );
 		anim_list.Add("lightIN", 	acuma * 0.5f, Animations.TypeAnimation.ta_once );
-		anim_list.Add("stay", 		sacuma, Animations.TypeAnimation.ta_once );
-		anim_list.Add("moveOUT",	sacumd, Animations.TypeAnimation.ta_once );
+		anim_list.Add(GUIGameAnimation.STAY, 		sacuma, Animations.TypeAnimation.ta_once );
+		anim_list.Add(GUIGameAnimation.MOVE_OUT,	sacumd, Animations.TypeAnimation.ta_once );
 	}
 	
 	private void configureElements(){

@@ -7,7 +7,7 @@ public class Racket  {
 	/// </summary>
 	private const float speedMax = 3.5f;
 	private const float speedMin = 1f;
-	private int side = -1;
+	private int side = Global.side_left;
 	
 	private float speedForce = 4;
 	private float forceBeatMin = 2.5f;
@@ -83,7 +83,7 @@ public class Racket  {
 		xRigidbody = aRacket.rigidbody;
 		inicial_point_racket = aInicial_point_racket;
 		
-		if(aSide == 1)
+		if(aSide == Global.side_right)
 		{
 			// The reference point sits on the near or far z edge of the side bounds depending on
 			// which side this racket plays.
