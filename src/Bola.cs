@@ -279,7 +279,7 @@ public class Bola : MonoBehaviour
     {
         if (isScene_Glow && aTag.Equals("floor"))
         {
-            GameObject temp = MonoBehaviour.Instantiate(effect_floor, xTransformBall.position, xTransformBall.rotation) as GameObject;
+            MonoBehaviour.Instantiate(effect_floor, xTransformBall.position, xTransformBall.rotation);
         }
     }
     private void BeatEffect()

@@ -153,15 +153,13 @@ public class ComboBoxMenu : ItemMenu {
     //-----
     public override bool show() {
         // Always returns false; clicks reach callers only through the arrow click events.
-        bool ret = false;
-        
         if( label != null )
             label.show();
         arrow_left.show();
         combo.show();
         arrow_right.show();        
         
-        return ret;
+        return false;
     }
 
     //-----

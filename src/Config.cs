@@ -71,24 +71,17 @@ public static class Config {
 
 		foreach (XmlNode  Numero in Numeros)
 		{	
-			string _Config;
-			
 			// These four elements must be present, otherwise the lookup returns null and InnerText
 			// throws; this exception is not inside the try block above.
-			_Config 			= Numero["sound"].InnerText;
-			sound				= int.Parse(_Config);
-			_Config 			= Numero["vibrate"].InnerText;
-			vibrate				= int.Parse(_Config);
-			_Config 			= Numero["control"].InnerText;
-			typeControl			= (TypeControl)int.Parse(_Config);
-			_Config 			= Numero["showSpin"].InnerText;
-			showEffectSpin		= bool.Parse(_Config);
+			sound				= int.Parse(Numero["sound"].InnerText);
+			vibrate				= int.Parse(Numero["vibrate"].InnerText);
+			typeControl			= (TypeControl)int.Parse(Numero["control"].InnerText);
+			showEffectSpin		= bool.Parse(Numero["showSpin"].InnerText);
 			
 			// Difficulty is optional, so files written without it still load and keep the default
 			// value.
 			if( Numero["difficulty"] != null ){
-				_Config 			= Numero["difficulty"].InnerText;
-				difficulty			= int.Parse(_Config);	
+				difficulty			= int.Parse(Numero["difficulty"].InnerText);	
 			}
 		}
 	}

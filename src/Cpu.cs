@@ -373,9 +373,7 @@ public class Cpu : MonoBehaviour
 		// The service force is always the middle of the force range, whatever the team's Force
 		// value.
 		float forceSpace = racket.getForceMax () - racket.getForceMin();
-		float playerForce = forceSpace;
-		playerForce *= 0.5f;
-		forceService = playerForce + racket.getForceMin();
+		forceService = forceSpace * 0.5f + racket.getForceMin();
 	}
 	
 	private void setGame(GameObject aGame)

@@ -65,14 +65,10 @@ public class CreatorTournamentMenu : Menu {
 		ItemMenu panel = new ItemMenu( ItemMenu.TypeComponent.cp_image_color, string.Empty );
 		rect.width = Screen.width * 0.9f;
 		rect.height = Screen.height * 0.7f;
-		// Panel covers 90% by 70% of the screen and is centered; the variable y is reused for the
-		// x offset.
-		float y = (Screen.height - rect.height) * 0.5f;
-		rect.y = y;
-		y = (Screen.width - rect.width) * 0.5f;
-		rect.x = y;
-		Texture2D texture2D = this._panel;
-		panel.configureGUI(rect, texture2D, new Color(0f, 0f, 0f, 0.9f));
+		// Panel covers 90% by 70% of the screen and is centered.
+		rect.y = (Screen.height - rect.height) * 0.5f;
+		rect.x = (Screen.width - rect.width) * 0.5f;
+		panel.configureGUI(rect, this._panel, new Color(0f, 0f, 0f, 0.9f));
 		this.AddItem(panel);
         
 		//..

@@ -510,9 +510,6 @@ public class FluxogramMenu : Pages
 		//ARROW
 		Texture2D textureArrow = Resources.Load("GUI/tournaments/objects/tournament_Arrow") as Texture2D;
 		
-		//ICON'S PLAYER
-		Texture2D iconPlayer = _icon_player;
-		
 		//CALCULATING Rect
 		Rect rDimension = new Rect();
 		rDimension.height = Screen.height * 0.1f;		
@@ -530,7 +527,7 @@ public class FluxogramMenu : Pages
 			imageTeamFirstPair[0].configureImage(rDimension, string.Empty, Team.getFlag(nome));
 			if(nomeTimePlayer.Equals(nome))
 			{
-				imageTeamFirstPair[0].setOverImage(iconPlayer);
+				imageTeamFirstPair[0].setOverImage(_icon_player);
 			}			
 		}
 		else
@@ -546,7 +543,7 @@ public class FluxogramMenu : Pages
 			imageTeamFirstPair[1].configureImage(rDimension, string.Empty, Team.getFlag(nome));
 			if(nomeTimePlayer.Equals(nome))
 			{
-				imageTeamFirstPair[1].setOverImage(iconPlayer);
+				imageTeamFirstPair[1].setOverImage(_icon_player);
 			}			
 		}
 		else
@@ -562,7 +559,7 @@ public class FluxogramMenu : Pages
 			imageTeamFirstPair[2].configureImage(rDimension, string.Empty, Team.getFlag(nome));
 			if(nomeTimePlayer.Equals(nome))
 			{
-				imageTeamFirstPair[2].setOverImage(iconPlayer);
+				imageTeamFirstPair[2].setOverImage(_icon_player);
 			}
 		}
 		else
@@ -578,7 +575,7 @@ public class FluxogramMenu : Pages
 			imageTeamFirstPair[3].configureImage(rDimension, string.Empty, Team.getFlag(nome));
 			if(nomeTimePlayer.Equals(nome))
 			{
-				imageTeamFirstPair[3].setOverImage(iconPlayer);
+				imageTeamFirstPair[3].setOverImage(_icon_player);
 			}
 		}
 		else
@@ -609,7 +606,7 @@ public class FluxogramMenu : Pages
 			imageTeamSecondPair[0].configureImage(rDimension, string.Empty, Team.getFlag(winner));
 			if(nomeTimePlayer.Equals(winner))
 			{
-				imageTeamSecondPair[0].setOverImage(iconPlayer);
+				imageTeamSecondPair[0].setOverImage(_icon_player);
 			}			
 		}
 		else
@@ -628,7 +625,7 @@ public class FluxogramMenu : Pages
 			imageTeamSecondPair[1].configureImage(rDimension, string.Empty, Team.getFlag(winner));
 			if(nomeTimePlayer.Equals(winner))
 			{
-				imageTeamSecondPair[1].setOverImage(iconPlayer);
+				imageTeamSecondPair[1].setOverImage(_icon_player);
 			}			
 		}
 		else

@@ -127,16 +127,15 @@ public class GUIGame : MonoBehaviour {
 		Rect dim_status_r		= new Rect();
 		
 		{
-			float _cuadr 	= h;
 			dim_quad_r.width 	= h * 1.4f + d;
 			dim_quad_r.height 	= h;
 			dim_quad_r.x		= d;
 			// GUI pixel coordinates grow upward, so this puts the panel d pixels below the top
 			// edge.
-			dim_quad_r.y 		= Screen.height - ( d + _cuadr );
+			dim_quad_r.y 		= Screen.height - ( d + h );
 			
-			dim_flag_r.width	= _cuadr;
-			dim_flag_r.height	= _cuadr;
+			dim_flag_r.width	= h;
+			dim_flag_r.height	= h;
 			dim_flag_r.x		= dim_quad_r.x;
 			dim_flag_r.y		= dim_quad_r.y;
 

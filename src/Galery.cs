@@ -78,26 +78,20 @@ public static class Galery {
 		// If several amateur elements exist, the last one read wins.
 		XmlNodeList nodes = xml.SelectNodes("/galery/amateur");
 		foreach (XmlNode node in nodes) {
-			string content = node["bronze"].InnerText;
-			amateurTrophys.bronze = int.Parse(content);
+			amateurTrophys.bronze = int.Parse(node["bronze"].InnerText);
 
-			content = node["silver"].InnerText;
-			amateurTrophys.silver = int.Parse(content);
+			amateurTrophys.silver = int.Parse(node["silver"].InnerText);
 
-			content = node["gold"].InnerText;
-			amateurTrophys.gold = int.Parse(content);
+			amateurTrophys.gold = int.Parse(node["gold"].InnerText);
 		}
 		
 		nodes = xml.SelectNodes("/galery/world");
 		foreach (XmlNode node in nodes) {
-			string content = node["bronze"].InnerText;
-			worldTrophys.bronze = int.Parse(content);
+			worldTrophys.bronze = int.Parse(node["bronze"].InnerText);
 
-			content = node["silver"].InnerText;
-			worldTrophys.silver = int.Parse(content);
+			worldTrophys.silver = int.Parse(node["silver"].InnerText);
 
-			content = node["gold"].InnerText;
-			worldTrophys.gold = int.Parse(content);
+			worldTrophys.gold = int.Parse(node["gold"].InnerText);
 		}		
 	}
 	

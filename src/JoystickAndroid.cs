@@ -156,8 +156,7 @@ public class JoystickAndroid : MonoBehaviour {
 		else
 		{
 			// Time.time soon exceeds 1, so the lerp reaches colorPress almost immediately.
-			float l = Time.time;
-			guiButtonFire.color = Color.Lerp( guiButtonFire.color, colorPress, l );
+			guiButtonFire.color = Color.Lerp( guiButtonFire.color, colorPress, Time.time );
 		}
 		
 	}

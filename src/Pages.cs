@@ -38,12 +38,10 @@ public class Pages:Menu {
         aPosition.height  = iHeight;
 
         // Centres the panel. On 1280x720 the panel is 1152x504, so y = (720-504)/2 = 108 and x =
-        // (1280-1152)/2 = 64. yPos is reused for x.
-        float yPos = (Screen.height - aPosition.height)/2f;
-        aPosition.y= yPos;
+        // (1280-1152)/2 = 64.
+        aPosition.y= (Screen.height - aPosition.height)/2f;
 
-        yPos = (Screen.width - aPosition.width)/2f;
-        aPosition.x= yPos;
+        aPosition.x= (Screen.width - aPosition.width)/2f;
         Texture2D panelPagina = (Texture2D) Resources.Load("GUI/menu/panel/objects/panel_panel");
 
         setDimension( aPosition );

@@ -464,9 +464,7 @@ public class Racket  {
 	private float calculateforceService()
 	{
 		float interv = getForceMax() - getForceMin();
-		float _force = interv;
-		_force *= 0.4f;
-		return _force + getForceMin();
+		return interv * 0.4f + getForceMin();
 	}
 	
 // Calcula a velocidade do eixo y	

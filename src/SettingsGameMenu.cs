@@ -71,10 +71,8 @@ public class SettingsGameMenu : Menu
         dimension.width = width;
         dimension.height = height;
         // Centres the panel: with a 1000x600 screen the box is 900x420, placed at x=50, y=90.
-        float center = (Screen.height - dimension.height) * 0.5f;
-        dimension.y = center;
-        center = (Screen.width - dimension.width) * 0.5f;
-        dimension.x = center;
+        dimension.y = (Screen.height - dimension.height) * 0.5f;
+        dimension.x = (Screen.width - dimension.width) * 0.5f;
         item2.configureGUI(dimension, _panel,new Color(0,0,0,0.9f));
         AddItem(item2);
         
