@@ -30,7 +30,7 @@ public class OptionsMenu:Menu {
 		bkgr.configureGUI (dim,string.Empty,(Texture2D)Resources.Load ("GUI/menu/bgs/bg_Options"));
 		AddItem (bkgr);
 
-		//point a) te componentes de imagen ocupan hasta un 90% del ancho de la pantalla
+		//los componentes de imagen ocupan hasta un 90% del ancho de la pantalla
 		float lWidthComp=Screen.width*0.9f;
 		float lHeightComp=Screen.height*0.7f;
 		ItemMenu lDataComponent=new ItemMenu (ItemMenu.TypeComponent.cp_image_color,string.Empty);

@@ -235,7 +235,7 @@ public class WorldCup
             Elimination1.Create();
         }
 
-        // VerificaçÃo Eliminatorias Mata-Mata
+        // Verificação Eliminatorias Mata-Mata
         if (Fase >= 4)
         {
             Elimination1.Load();
@@ -248,7 +248,7 @@ public class WorldCup
         Fase++;
         Save();
 
-        // executa a lista de classificaçÃo, mostrando na console. nÃo retorno nada (void)
+        // executa a lista de classificação, mostrando na console. não retorno nada (void)
         _RunPoint1.ListaClassificacao();
     }
 
