@@ -176,8 +176,8 @@ public class ChoiceMenu : Pages {
 	//Configure Flags
 	void configureFlags( Rect aPanel, int aPage, bool aFlagColors, int aIndexPage ){
 		
-		const int x = 2;
-		const int y = 4;
+		const int rows = 2;
+		const int columns = 4;
 		
 		Rect flag 			= new Rect( 0, 0, 0, 0 );
 		
@@ -185,7 +185,7 @@ public class ChoiceMenu : Pages {
 		float size 			= (Screen.height * 0.15f);
 		// Each page takes 8 flags, so page 1 starts at texture 8. Each texture array must hold at
 		// least (aIndexPage + 1) × 8 textures, or the indexing runs out of range.
-		int indexPanel		= aIndexPage * ( x * y );
+		int indexPanel		= aIndexPage * ( rows * columns );
 		
 		flag.width 			= size;
 		flag.height 		= size;
@@ -194,11 +194,11 @@ public class ChoiceMenu : Pages {
 		float xHead			= Screen.height * .25f;
 		
 		// The spacing is even: for 4 flags across there are 5 gaps.
-		float xSpc			= ((Screen.width - (flag.width * y))/(y+1));
-		float ySpc			= ((Screen.height - xHead - (flag.height * x))/(x+1));
+		float xSpc			= ((Screen.width - (flag.width * columns))/(columns+1));
+		float ySpc			= ((Screen.height - xHead - (flag.height * rows))/(rows+1));
 		
-		for( int i=0; i < x; i++ ){
-			for( int j=0; j < y; j++ ){
+		for( int i=0; i < rows; i++ ){
+			for( int j=0; j < columns; j++ ){
 				
 				Texture2D textureFlag;
 				string name;
@@ -211,8 +211,8 @@ public class ChoiceMenu : Pages {
 					name 		= textureFlag.name;
 				}
 								
-				GUIStyle item 		= new GUIStyle();
-				item.normal.background = textureFlag;
+				GUIStyle style 		= new GUIStyle();
+				style.normal.background = textureFlag;
 				
 				ItemMenu itemflag	= new ItemMenu( ItemMenu.TypeComponent.cp_button, name );
 				
@@ -224,7 +224,7 @@ public class ChoiceMenu : Pages {
 				
 				flag.y				= aPanel.y + ((ySpc + flag.height) * i) + ySpc;
 				
-				itemflag.configureGUI( flag, item, string.Empty );
+				itemflag.configureGUI( flag, style, string.Empty );
 				
 				// In the lite version country flags are marked as shop items. Otherwise they are
 				// locked until at least one amateur gold trophy has been won.
@@ -244,10 +244,10 @@ public class ChoiceMenu : Pages {
 					}
 				}
 				
-				if( !itemflag.getIsLoked() ){
+				if( !itemflag.getIsLocked() ){
 					itemflag.click		+= new ItemMenu.EvtClickHandler( OnButtonEvents );
 				}else{
-					itemflag.click		+= new ItemMenu.EvtClickHandler( OnButtonLoked );
+					itemflag.click		+= new ItemMenu.EvtClickHandler( OnButtonLocked );
 				}
 				
 				page( aPage ).AddItem( itemflag );
@@ -291,7 +291,7 @@ public class ChoiceMenu : Pages {
 		}
 	}
 	
-	public void OnButtonLoked( string aEvent){
+	public void OnButtonLocked( string aEvent){
 		if( !Global.isVersionLite ){
 			message.clearItems();	
 			Message.TypeButton[] buttons = new Message.TypeButton[]{ Message.TypeButton.tb_OK };

@@ -23,25 +23,25 @@ public static class Config {
 	public static void SaveConfig(){
 		XML config	= new XML("/config.bin");
 
-		XmlNode New_NumSec 	= config.CreateElement( "config" );
-		XmlNode New_Chave 	= config.CreateElement( "sound" );
+		XmlNode root 	= config.CreateElement( "config" );
+		XmlNode node 	= config.CreateElement( "sound" );
 		
 		// Element names must match the ones loadConfig reads: sound, vibrate, control, showSpin
 		// and difficulty.
-		New_Chave.InnerText = sound.ToString();			New_NumSec.AppendChild(New_Chave);
-		New_Chave 			= config.CreateElement( "vibrate" );
-		New_Chave.InnerText = vibrate.ToString();		New_NumSec.AppendChild(New_Chave);
-		New_Chave 			= config.CreateElement( "control" );
-		New_Chave.InnerText = ((int)typeControl).ToString();	
-		New_NumSec.AppendChild(New_Chave);
-		New_Chave 			= config.CreateElement( "showSpin" );
-		New_Chave.InnerText = showEffectSpin.ToString();		
-		New_NumSec.AppendChild(New_Chave);
-		New_Chave 			= config.CreateElement( "difficulty" );
-		New_Chave.InnerText = difficulty.ToString();		
-		New_NumSec.AppendChild(New_Chave);
+		node.InnerText = sound.ToString();			root.AppendChild(node);
+		node 			= config.CreateElement( "vibrate" );
+		node.InnerText = vibrate.ToString();		root.AppendChild(node);
+		node 			= config.CreateElement( "control" );
+		node.InnerText = ((int)typeControl).ToString();	
+		root.AppendChild(node);
+		node 			= config.CreateElement( "showSpin" );
+		node.InnerText = showEffectSpin.ToString();		
+		root.AppendChild(node);
+		node 			= config.CreateElement( "difficulty" );
+		node.InnerText = difficulty.ToString();		
+		root.AppendChild(node);
 		
-		config.AppendChild(New_NumSec);
+		config.AppendChild(root);
 		config.SaveEncrypt();
 	}
 	
@@ -67,21 +67,21 @@ public static class Config {
 			return;
 		}
 
-		XmlNodeList Numeros = config.SelectNodes("/config");
+		XmlNodeList nodes = config.SelectNodes("/config");
 
-		foreach (XmlNode  Numero in Numeros)
+		foreach (XmlNode  node in nodes)
 		{	
 			// These four elements must be present, otherwise the lookup returns null and InnerText
 			// throws; this exception is not inside the try block above.
-			sound				= int.Parse(Numero["sound"].InnerText);
-			vibrate				= int.Parse(Numero["vibrate"].InnerText);
-			typeControl			= (TypeControl)int.Parse(Numero["control"].InnerText);
-			showEffectSpin		= bool.Parse(Numero["showSpin"].InnerText);
+			sound				= int.Parse(node["sound"].InnerText);
+			vibrate				= int.Parse(node["vibrate"].InnerText);
+			typeControl			= (TypeControl)int.Parse(node["control"].InnerText);
+			showEffectSpin		= bool.Parse(node["showSpin"].InnerText);
 			
 			// Difficulty is optional, so files written without it still load and keep the default
 			// value.
-			if( Numero["difficulty"] != null ){
-				difficulty			= int.Parse(Numero["difficulty"].InnerText);	
+			if( node["difficulty"] != null ){
+				difficulty			= int.Parse(node["difficulty"].InnerText);	
 			}
 		}
 	}

@@ -482,7 +482,7 @@ public class FluxogramMenu : Pages
 		bool loadFinal = aFase >= 5;
 		
 		string nomeTimePlayer = Team.loadTeam(Game.worldCup.IdPlayer).Nome;
-		ArrayList keysOitavas = Game.worldCup.RetornaTimesQuarta();
+		ArrayList keysQuartas = Game.worldCup.RetornaTimesQuarta();
 		// Four null slots stay in place unless the winners are loaded. They are only read when
 		// loadFinal is true.
 		string[] semiFinals = new string[4];
@@ -523,7 +523,7 @@ public class FluxogramMenu : Pages
 		{			
 			// The entry index is aIndex times 4 plus the slot. For example, aIndex 1 and slot 2
 			// read entry 6.
-			string nome = (string)keysOitavas[0 + aIndex * 4];	
+			string nome = (string)keysQuartas[0 + aIndex * 4];	
 			imageTeamFirstPair[0].configureImage(rDimension, string.Empty, Team.getFlag(nome));
 			if(nomeTimePlayer.Equals(nome))
 			{
@@ -539,7 +539,7 @@ public class FluxogramMenu : Pages
 		imageTeamFirstPair[1] = new ItemMenu(ItemMenu.TypeComponent.cp_image, string.Empty);
 		if(loadSemiFinal)
 		{			
-			string nome = (string)keysOitavas[1 + aIndex * 4];		
+			string nome = (string)keysQuartas[1 + aIndex * 4];		
 			imageTeamFirstPair[1].configureImage(rDimension, string.Empty, Team.getFlag(nome));
 			if(nomeTimePlayer.Equals(nome))
 			{
@@ -555,7 +555,7 @@ public class FluxogramMenu : Pages
 		imageTeamFirstPair[2] = new ItemMenu(ItemMenu.TypeComponent.cp_image, string.Empty);
 		if(loadSemiFinal)
 		{
-			string nome = (string)keysOitavas[2 + aIndex * 4];		
+			string nome = (string)keysQuartas[2 + aIndex * 4];		
 			imageTeamFirstPair[2].configureImage(rDimension, string.Empty, Team.getFlag(nome));
 			if(nomeTimePlayer.Equals(nome))
 			{
@@ -571,7 +571,7 @@ public class FluxogramMenu : Pages
 		imageTeamFirstPair[3] = new ItemMenu(ItemMenu.TypeComponent.cp_image, string.Empty);
 		if(loadSemiFinal)
 		{
-			string nome = (string)keysOitavas[3 + aIndex * 4];		
+			string nome = (string)keysQuartas[3 + aIndex * 4];		
 			imageTeamFirstPair[3].configureImage(rDimension, string.Empty, Team.getFlag(nome));
 			if(nomeTimePlayer.Equals(nome))
 			{
@@ -600,8 +600,8 @@ public class FluxogramMenu : Pages
 		{						
 			// Entries 0 and 1 of this half form one pair. Its winner is whichever of them appears
 			// in the list of winners.
-			string nomefirstTeam = (string)keysOitavas[0 + aIndex * 4];	
-			string nomeSecondTeam = (string)keysOitavas[1 + aIndex * 4];
+			string nomefirstTeam = (string)keysQuartas[0 + aIndex * 4];	
+			string nomeSecondTeam = (string)keysQuartas[1 + aIndex * 4];
 			string winner = searchTeamSemiFinal(nomefirstTeam, nomeSecondTeam, semiFinals);				
 			imageTeamSecondPair[0].configureImage(rDimension, string.Empty, Team.getFlag(winner));
 			if(nomeTimePlayer.Equals(winner))
@@ -619,8 +619,8 @@ public class FluxogramMenu : Pages
 		if(loadFinal)
 		{	
 			// Entries 2 and 3 form the second pair.
-			string nomefirstTeam = (string)keysOitavas[2 + aIndex * 4];	
-			string nomeSecondTeam = (string)keysOitavas[3 + aIndex * 4];
+			string nomefirstTeam = (string)keysQuartas[2 + aIndex * 4];	
+			string nomeSecondTeam = (string)keysQuartas[3 + aIndex * 4];
 			string winner = searchTeamSemiFinal(nomefirstTeam, nomeSecondTeam, semiFinals);				
 			imageTeamSecondPair[1].configureImage(rDimension, string.Empty, Team.getFlag(winner));
 			if(nomeTimePlayer.Equals(winner))
@@ -1291,18 +1291,18 @@ public class FluxogramMenu : Pages
 		if(!isGameOver)
 			page(aPage).AddItem(imageTrophy);
 				
-		GUIStyle styleLabelLabel = MenuUtils.getSkin().GetStyle("LabelBig");
-		ItemMenu labelLabel = new ItemMenu(ItemMenu.TypeComponent.cp_label, string.Empty);
+		GUIStyle styleLabelFinal = MenuUtils.getSkin().GetStyle("LabelBig");
+		ItemMenu labelFinal = new ItemMenu(ItemMenu.TypeComponent.cp_label, string.Empty);
 		Vector2 font = MenuUtils.calculateFont(textFinal, "LabelBig");
-		labelLabel.configureGUI(new Rect(0, 0, font.x, font.y), textFinal, styleLabelLabel);
-		page(aPage).AddItem(labelLabel);
+		labelFinal.configureGUI(new Rect(0, 0, font.x, font.y), textFinal, styleLabelFinal);
+		page(aPage).AddItem(labelFinal);
 		
 		MenuLayout menuLayout = new MenuLayout();
 		
 		if(!isGameOver)
 			menuLayout.Add(imageTrophy);
 		
-		menuLayout.Add(labelLabel);
+		menuLayout.Add(labelFinal);
 		
 		menuLayout.Align(MenuLayout.TypeAlign.ta_horizontal, getDimension());
 		
@@ -1314,7 +1314,7 @@ public class FluxogramMenu : Pages
 		}
 		
 		menuLayout.ClearAll();
-		menuLayout.Add(labelLabel);
+		menuLayout.Add(labelFinal);
 		
 		menuLayout.Align(MenuLayout.TypeAlign.ta_vertical, getDimension());
 	}
@@ -1374,10 +1374,10 @@ public class FluxogramMenu : Pages
 	private void changeAds()
 	{
 		//Obtain an instance of the class AndroidJavaClass. 
-		AndroidJavaClass jo2 = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			
 		//Retrieve the static field "currentActivity". 
-		AndroidJavaObject jo = jo2.GetStatic<AndroidJavaObject>("currentActivity");	
+		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");	
 	   
 		jo.Call("changeSide", (long)2);
 	}
@@ -1388,10 +1388,10 @@ public class FluxogramMenu : Pages
 	private void hideAds()
 	{
 		//Obtain an instance of the class AndroidJavaClass. 
-		AndroidJavaClass jo2 = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			
 		//Retrieve the static field "currentActivity". 
-		AndroidJavaObject jo = jo2.GetStatic<AndroidJavaObject>("currentActivity");	
+		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");	
 	   
 		jo.Call("hideAds");
 	}

@@ -103,78 +103,78 @@ public class GaleryMenu : Pages {
 		r.width = r.height * 0.7f;
 		r.x = 0;
 		r.y = 0;
-		ItemMenu buttonMedal = new ItemMenu (ItemMenu.TypeComponent.cp_image, "");
-		buttonMedal.configureImage (r, "", Resources.Load ("GUI/tournaments/objects/trophy_Amateur_gold") as Texture2D);
-		this.page (0).AddItem (buttonMedal);
+		ItemMenu imageGold = new ItemMenu (ItemMenu.TypeComponent.cp_image, "");
+		imageGold.configureImage (r, "", Resources.Load ("GUI/tournaments/objects/trophy_Amateur_gold") as Texture2D);
+		this.page (0).AddItem (imageGold);
 		
 		r.height = getDimension ().height * 0.6f;
 		r.width = r.height * 0.7f;
 		r.x = 0;
 		r.y = 0;
-		ItemMenu buttonMedal2 = new ItemMenu (ItemMenu.TypeComponent.cp_image, "");
-		buttonMedal2.configureImage (r, "", Resources.Load ("GUI/tournaments/objects/trophy_Amateur_silver") as Texture2D);
-		this.page (0).AddItem (buttonMedal2);
+		ItemMenu imageSilver = new ItemMenu (ItemMenu.TypeComponent.cp_image, "");
+		imageSilver.configureImage (r, "", Resources.Load ("GUI/tournaments/objects/trophy_Amateur_silver") as Texture2D);
+		this.page (0).AddItem (imageSilver);
 		
 		r.height = getDimension ().height * 0.5f;
 		r.width = r.height * 0.7f;
 		r.x = 0;
 		r.y = 0;
-		ItemMenu buttonMedal3 = new ItemMenu (ItemMenu.TypeComponent.cp_image, "");
-		buttonMedal3.configureImage (r, "", Resources.Load ("GUI/tournaments/objects/trophy_Amateur_bronze") as Texture2D);
-		this.page (0).AddItem (buttonMedal3);
+		ItemMenu imageBronze = new ItemMenu (ItemMenu.TypeComponent.cp_image, "");
+		imageBronze.configureImage (r, "", Resources.Load ("GUI/tournaments/objects/trophy_Amateur_bronze") as Texture2D);
+		this.page (0).AddItem (imageBronze);
 		
 		MenuLayout menuLayout = new MenuLayout ();
 		// Added in the order silver, gold, bronze so the horizontal pass places gold in the middle
 		// with silver to its left and bronze to its right.
-		menuLayout.Add (buttonMedal2);
-		menuLayout.Add (buttonMedal);
-		menuLayout.Add (buttonMedal3);
+		menuLayout.Add (imageSilver);
+		menuLayout.Add (imageGold);
+		menuLayout.Add (imageBronze);
 		menuLayout.Align (MenuLayout.TypeAlign.ta_horizontal, this.getDimension ());
 		// Gold alone is then centred vertically in the panel; the other two take their y from it
 		// and not from the panel.
 		menuLayout.ClearAll ();
-		menuLayout.Add (buttonMedal);
+		menuLayout.Add (imageGold);
 		menuLayout.Align (MenuLayout.TypeAlign.ta_vertical, this.getDimension ());
 		menuLayout.ClearAll ();
-		menuLayout.Add (buttonMedal3);
+		menuLayout.Add (imageBronze);
 		// Bottom-aligns bronze with gold; gold at y = 100 with height 280 and bronze at height 200
 		// gives y = 100 + 80 = 180.
-		menuLayout.Align (MenuLayout.TypeAlign.ta_vertical, buttonMedal.getDimension ().y + (buttonMedal.getDimension ().height - buttonMedal3.getDimension ().height));
+		menuLayout.Align (MenuLayout.TypeAlign.ta_vertical, imageGold.getDimension ().y + (imageGold.getDimension ().height - imageBronze.getDimension ().height));
 		menuLayout.ClearAll ();
-		menuLayout.Add (buttonMedal2);
-		menuLayout.Align (MenuLayout.TypeAlign.ta_vertical, buttonMedal.getDimension ().y + (buttonMedal.getDimension ().height - buttonMedal2.getDimension ().height));
+		menuLayout.Add (imageSilver);
+		menuLayout.Align (MenuLayout.TypeAlign.ta_vertical, imageGold.getDimension ().y + (imageGold.getDimension ().height - imageSilver.getDimension ().height));
 		
 		string text = "x "+Galery.amateurTrophys.gold;
 		Rect rLabel = new Rect();
-		GUIStyle skin = MenuUtils.getSkin().GetStyle ("LabelHead");
-		ItemMenu labelAmount = new ItemMenu (ItemMenu.TypeComponent.cp_label, "gold");
+		GUIStyle style = MenuUtils.getSkin().GetStyle ("LabelHead");
+		ItemMenu labelGold = new ItemMenu (ItemMenu.TypeComponent.cp_label, "gold");
 		rLabel.width = MenuUtils.calculateFont (text, "LabelHead").x;
 		rLabel.height = MenuUtils.calculateFont (text, "LabelHead").y;
 		// Half the label width is subtracted, so each count is centred under its trophy.
-		rLabel.x = buttonMedal.getDimension ().x + buttonMedal.getDimension ().width * 0.5f - rLabel.width*0.5f;
+		rLabel.x = imageGold.getDimension ().x + imageGold.getDimension ().width * 0.5f - rLabel.width*0.5f;
 		// One label y for all three counts: it is set only here, and the silver and bronze labels
 		// reuse rLabel, so every count sits just below the bottom edge shared by the trophies.
-		rLabel.y = (buttonMedal.getDimension ().y + buttonMedal.getDimension ().height) + rLabel.height*0.3f;
-		labelAmount.configureGUI (rLabel, text, skin);
-		this.page (0).AddItem (labelAmount);
+		rLabel.y = (imageGold.getDimension ().y + imageGold.getDimension ().height) + rLabel.height*0.3f;
+		labelGold.configureGUI (rLabel, text, style);
+		this.page (0).AddItem (labelGold);
 		
 		// rLabel is reused; only width, height and x are reset, so y carries over from the gold
 		// label.
 		text = "x "+Galery.amateurTrophys.silver;
-		ItemMenu labelAmount2 = new ItemMenu (ItemMenu.TypeComponent.cp_label, "silver");
+		ItemMenu labelSilver = new ItemMenu (ItemMenu.TypeComponent.cp_label, "silver");
 		rLabel.width = MenuUtils.calculateFont (text, "LabelHead").x;
 		rLabel.height = MenuUtils.calculateFont (text, "LabelHead").y;
-		rLabel.x = buttonMedal2.getDimension ().x + buttonMedal2.getDimension ().width * 0.5f - rLabel.width*0.5f;
-		labelAmount2.configureGUI (rLabel, text, skin);
-		this.page (0).AddItem (labelAmount2);
+		rLabel.x = imageSilver.getDimension ().x + imageSilver.getDimension ().width * 0.5f - rLabel.width*0.5f;
+		labelSilver.configureGUI (rLabel, text, style);
+		this.page (0).AddItem (labelSilver);
 		
 		text = "x "+Galery.amateurTrophys.bronze;
-		ItemMenu labelAmount3 = new ItemMenu (ItemMenu.TypeComponent.cp_label, "bronze");
+		ItemMenu labelBronze = new ItemMenu (ItemMenu.TypeComponent.cp_label, "bronze");
 		rLabel.width = MenuUtils.calculateFont (text, "LabelHead").x;
 		rLabel.height = MenuUtils.calculateFont (text, "LabelHead").y;
-		rLabel.x = buttonMedal3.getDimension ().x + buttonMedal3.getDimension ().width * 0.5f - rLabel.width*0.5f;
-		labelAmount3.configureGUI (rLabel, text, skin);
-		this.page (0).AddItem (labelAmount3);
+		rLabel.x = imageBronze.getDimension ().x + imageBronze.getDimension ().width * 0.5f - rLabel.width*0.5f;
+		labelBronze.configureGUI (rLabel, text, style);
+		this.page (0).AddItem (labelBronze);
 		
 	}
 	
@@ -190,67 +190,67 @@ public class GaleryMenu : Pages {
 		r.width = r.height * 0.7f;
 		r.x = 0;
 		r.y = 0;
-		ItemMenu buttonMedal = new ItemMenu (ItemMenu.TypeComponent.cp_image, "");
-		buttonMedal.configureImage (r, "", Resources.Load ("GUI/tournaments/objects/trophy_world_gold") as Texture2D);
-		this.page (1).AddItem (buttonMedal);
+		ItemMenu imageGold = new ItemMenu (ItemMenu.TypeComponent.cp_image, "");
+		imageGold.configureImage (r, "", Resources.Load ("GUI/tournaments/objects/trophy_world_gold") as Texture2D);
+		this.page (1).AddItem (imageGold);
 		
 		r.height = getDimension ().height * 0.6f;
 		r.width = r.height * 0.7f;
 		r.x = 0;
 		r.y = 0;
-		ItemMenu buttonMedal2 = new ItemMenu (ItemMenu.TypeComponent.cp_image, "");
-		buttonMedal2.configureImage (r, "", Resources.Load ("GUI/tournaments/objects/trophy_world_silver") as Texture2D);
-		this.page (1).AddItem (buttonMedal2);
+		ItemMenu imageSilver = new ItemMenu (ItemMenu.TypeComponent.cp_image, "");
+		imageSilver.configureImage (r, "", Resources.Load ("GUI/tournaments/objects/trophy_world_silver") as Texture2D);
+		this.page (1).AddItem (imageSilver);
 		
 		r.height = getDimension ().height * 0.5f;
 		r.width = r.height * 0.7f;
 		r.x = 0;
 		r.y = 0;
-		ItemMenu buttonMedal3 = new ItemMenu (ItemMenu.TypeComponent.cp_image, "");
-		buttonMedal3.configureImage (r, "", Resources.Load ("GUI/tournaments/objects/trophy_world_bronze") as Texture2D);
-		this.page (1).AddItem (buttonMedal3);
+		ItemMenu imageBronze = new ItemMenu (ItemMenu.TypeComponent.cp_image, "");
+		imageBronze.configureImage (r, "", Resources.Load ("GUI/tournaments/objects/trophy_world_bronze") as Texture2D);
+		this.page (1).AddItem (imageBronze);
 		
 		MenuLayout menuLayout = new MenuLayout ();
-		menuLayout.Add (buttonMedal2);
-		menuLayout.Add (buttonMedal);
-		menuLayout.Add (buttonMedal3);
+		menuLayout.Add (imageSilver);
+		menuLayout.Add (imageGold);
+		menuLayout.Add (imageBronze);
 		menuLayout.Align (MenuLayout.TypeAlign.ta_horizontal, this.getDimension ());
 		menuLayout.ClearAll ();
-		menuLayout.Add (buttonMedal);
+		menuLayout.Add (imageGold);
 		menuLayout.Align (MenuLayout.TypeAlign.ta_vertical, this.getDimension ());
 		menuLayout.ClearAll ();
-		menuLayout.Add (buttonMedal3);
-		menuLayout.Align (MenuLayout.TypeAlign.ta_vertical, buttonMedal.getDimension ().y + (buttonMedal.getDimension ().height - buttonMedal3.getDimension ().height));
+		menuLayout.Add (imageBronze);
+		menuLayout.Align (MenuLayout.TypeAlign.ta_vertical, imageGold.getDimension ().y + (imageGold.getDimension ().height - imageBronze.getDimension ().height));
 		menuLayout.ClearAll ();
-		menuLayout.Add (buttonMedal2);
-		menuLayout.Align (MenuLayout.TypeAlign.ta_vertical, buttonMedal.getDimension ().y + (buttonMedal.getDimension ().height - buttonMedal2.getDimension ().height));
+		menuLayout.Add (imageSilver);
+		menuLayout.Align (MenuLayout.TypeAlign.ta_vertical, imageGold.getDimension ().y + (imageGold.getDimension ().height - imageSilver.getDimension ().height));
 		
 		string text = "x "+Galery.worldTrophys.gold;
 		Rect rLabel = new Rect();
-		GUIStyle skin = MenuUtils.getSkin().GetStyle ("LabelHead");
-		ItemMenu labelAmount = new ItemMenu (ItemMenu.TypeComponent.cp_label, "gold");
+		GUIStyle style = MenuUtils.getSkin().GetStyle ("LabelHead");
+		ItemMenu labelGold = new ItemMenu (ItemMenu.TypeComponent.cp_label, "gold");
 		rLabel.width = MenuUtils.calculateFont (text, "LabelHead").x;
 		rLabel.height = MenuUtils.calculateFont (text, "LabelHead").y;
-		rLabel.x = buttonMedal.getDimension ().x + buttonMedal.getDimension ().width * 0.5f - rLabel.width*0.5f;
-		rLabel.y = (buttonMedal.getDimension ().y + buttonMedal.getDimension ().height) + rLabel.height*0.3f;
-		labelAmount.configureGUI (rLabel, text, skin);
-		this.page (1).AddItem (labelAmount);
+		rLabel.x = imageGold.getDimension ().x + imageGold.getDimension ().width * 0.5f - rLabel.width*0.5f;
+		rLabel.y = (imageGold.getDimension ().y + imageGold.getDimension ().height) + rLabel.height*0.3f;
+		labelGold.configureGUI (rLabel, text, style);
+		this.page (1).AddItem (labelGold);
 		
 		text = "x "+Galery.worldTrophys.silver;
-		ItemMenu labelAmount2 = new ItemMenu (ItemMenu.TypeComponent.cp_label, "silver");
+		ItemMenu labelSilver = new ItemMenu (ItemMenu.TypeComponent.cp_label, "silver");
 		rLabel.width = MenuUtils.calculateFont (text, "LabelHead").x;
 		rLabel.height = MenuUtils.calculateFont (text, "LabelHead").y;
-		rLabel.x = buttonMedal2.getDimension ().x + buttonMedal2.getDimension ().width * 0.5f - rLabel.width*0.5f;
-		labelAmount2.configureGUI (rLabel, text, skin);
-		this.page (1).AddItem (labelAmount2);
+		rLabel.x = imageSilver.getDimension ().x + imageSilver.getDimension ().width * 0.5f - rLabel.width*0.5f;
+		labelSilver.configureGUI (rLabel, text, style);
+		this.page (1).AddItem (labelSilver);
 		
 		text = "x "+Galery.worldTrophys.bronze;
-		ItemMenu labelAmount3 = new ItemMenu (ItemMenu.TypeComponent.cp_label, "bronze");
+		ItemMenu labelBronze = new ItemMenu (ItemMenu.TypeComponent.cp_label, "bronze");
 		rLabel.width = MenuUtils.calculateFont (text, "LabelHead").x;
 		rLabel.height = MenuUtils.calculateFont (text, "LabelHead").y;
-		rLabel.x = buttonMedal3.getDimension ().x + buttonMedal3.getDimension ().width * 0.5f - rLabel.width*0.5f;
-		labelAmount3.configureGUI (rLabel, text, skin);
-		this.page (1).AddItem (labelAmount3);
+		rLabel.x = imageBronze.getDimension ().x + imageBronze.getDimension ().width * 0.5f - rLabel.width*0.5f;
+		labelBronze.configureGUI (rLabel, text, style);
+		this.page (1).AddItem (labelBronze);
 		
 	}
 	

@@ -134,9 +134,9 @@ public class HelpMenu : Pages {
 		img_Panel.setDimension (img_Help.getDimension ());
 
 		// Botoes de next e back
-		GUIStyle style = new GUIStyle ();
-		style.normal.background = Resources.Load ("GUI/menu/panel/objects/panel_arrow_L") as Texture2D;
-		style.active.background = Resources.Load ("GUI/menu/panel/objects/panel_arrow_L_on") as Texture2D;
+		GUIStyle styleLeft = new GUIStyle ();
+		styleLeft.normal.background = Resources.Load ("GUI/menu/panel/objects/panel_arrow_L") as Texture2D;
+		styleLeft.active.background = Resources.Load ("GUI/menu/panel/objects/panel_arrow_L_on") as Texture2D;
 		float HeighArrow = Screen.height * 0.2f;
 		float WidthArrow = HeighArrow*0.5f;
 		ItemMenu buttonPrior = new ItemMenu (ItemMenu.TypeComponent.cp_button, "arrowLeft");
@@ -144,19 +144,19 @@ public class HelpMenu : Pages {
 		r.height = HeighArrow;
 		r.x = img_Help.getDimension().x - r.width*1.1f;
 		r.y = img_Help.getDimension().y + img_Help.getDimension().height*0.5f - HeighArrow*0.5f;
-		buttonPrior.configureGUI (r, style, "");
+		buttonPrior.configureGUI (r, styleLeft, "");
 		buttonPrior.click += new ItemMenu.EvtClickHandler (this.OnClickPrior);
 		this.AddItem (buttonPrior);
 		
-		GUIStyle style2 = new GUIStyle ();
-		style2.normal.background = Resources.Load ("GUI/menu/panel/objects/panel_arrow_R") as Texture2D;
-		style2.active.background = Resources.Load ("GUI/menu/panel/objects/panel_arrow_R_on") as Texture2D;
+		GUIStyle styleRight = new GUIStyle ();
+		styleRight.normal.background = Resources.Load ("GUI/menu/panel/objects/panel_arrow_R") as Texture2D;
+		styleRight.active.background = Resources.Load ("GUI/menu/panel/objects/panel_arrow_R_on") as Texture2D;
 		ItemMenu buttonNext = new ItemMenu (ItemMenu.TypeComponent.cp_button, "arrowRight");
 		r.x = img_Help.getDimension().x + img_Help.getDimension().width + WidthArrow*0.1f;
 		r.y = img_Help.getDimension().y + img_Help.getDimension().height*0.5f - HeighArrow*0.5f;
 		r.width = WidthArrow;
 		r.height = HeighArrow;
-		buttonNext.configureGUI (r, style2, "");
+		buttonNext.configureGUI (r, styleRight, "");
 		buttonNext.click += new ItemMenu.EvtClickHandler (this.OnClickNext);
 		this.AddItem (buttonNext);
 

@@ -86,10 +86,10 @@ public class InicialMenu : Menu{
 		
 		// The handler is chosen once at build time, so winning a gold trophy only unlocks the
 		// button when this menu is built again.
-		if (!buttonWorld.getIsLoked ()) {
+		if (!buttonWorld.getIsLocked ()) {
 			buttonWorld.click += new ItemMenu.EvtClickHandler (this.OnClickWorld);
 		} else {
-			buttonWorld.click += new ItemMenu.EvtClickHandler (this.OnClickWorldLoked);		
+			buttonWorld.click += new ItemMenu.EvtClickHandler (this.OnClickWorldLocked);		
 		}
 		
 		this.AddItem (buttonWorld);
@@ -114,32 +114,32 @@ public class InicialMenu : Menu{
 		this.AddItem (this.buttonOptions);
 		
 		// hp
-		GUIStyle stilo2 = new GUIStyle ();
-		stilo2.normal.background = Resources.Load ("GUI/game/Menu/buttons/menugame_help") as Texture2D;
+		GUIStyle styleHelp = new GUIStyle ();
+		styleHelp.normal.background = Resources.Load ("GUI/game/Menu/buttons/menugame_help") as Texture2D;
 		ItemMenu buttonHP = new ItemMenu (ItemMenu.TypeComponent.cp_button_image, "hp");
 		r.height = this.buttonOptions.getDimension ().height * 0.9f;
 		r.width = r.height;
-		buttonHP.configureButtonImage (r, string.Empty, stilo2, MenuUtils.getSkin ().GetStyle ("LabelSubtitle"));
+		buttonHP.configureButtonImage (r, string.Empty, styleHelp, MenuUtils.getSkin ().GetStyle ("LabelSubtitle"));
 		buttonHP.click += new ItemMenu.EvtClickHandler (this.OnClickHP);
 		this.AddItem(buttonHP);
 		
 		// rating
-		GUIStyle stilo4 = new GUIStyle ();
-		stilo4.normal.background = Resources.Load ("GUI/game/Menu/buttons/menugame_rating") as Texture2D;
+		GUIStyle styleRating = new GUIStyle ();
+		styleRating.normal.background = Resources.Load ("GUI/game/Menu/buttons/menugame_rating") as Texture2D;
 		ItemMenu buttonRating = new ItemMenu (ItemMenu.TypeComponent.cp_button_image, "rating");
 		r.height = this.buttonOptions.getDimension ().height * 0.9f;
 		r.width = r.height;
-		buttonRating.configureButtonImage (r, string.Empty, stilo4, MenuUtils.getSkin ().GetStyle ("LabelSubtitle"));
+		buttonRating.configureButtonImage (r, string.Empty, styleRating, MenuUtils.getSkin ().GetStyle ("LabelSubtitle"));
 		buttonRating.click += new ItemMenu.EvtClickHandler (this.OnClickRating);
 		this.AddItem(buttonRating);
 		
 		// exit
-		GUIStyle stilo3 = new GUIStyle ();
-		stilo3.normal.background = Resources.Load ("GUI/game/Menu/buttons/button_exit") as Texture2D;
+		GUIStyle styleExit = new GUIStyle ();
+		styleExit.normal.background = Resources.Load ("GUI/game/Menu/buttons/button_exit") as Texture2D;
 		ItemMenu buttonExit = new ItemMenu (ItemMenu.TypeComponent.cp_button_image, "exit");
 		r.height = this.buttonOptions.getDimension ().height * 0.9f;
 		r.width = r.height;
-		buttonExit.configureButtonImage (r, string.Empty, stilo3, MenuUtils.getSkin ().GetStyle ("LabelSubtitle"));
+		buttonExit.configureButtonImage (r, string.Empty, styleExit, MenuUtils.getSkin ().GetStyle ("LabelSubtitle"));
 		buttonExit.click += new ItemMenu.EvtClickHandler (this.OnClickExit);
 		this.AddItem(buttonExit);
 		
@@ -284,7 +284,7 @@ public class InicialMenu : Menu{
 		
 	}	
 	
-	public void OnClickWorldLoked(string aEvent){
+	public void OnClickWorldLocked(string aEvent){
 		
 		if (!Global.isVersionLite) {
 			this.message.clearItems ();

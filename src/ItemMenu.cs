@@ -15,7 +15,7 @@ public class ItemMenu
     private string eventName;
     private TypeComponent typeComponent;
     private int pageIndex = -1;
-    private bool itemLooked;
+    private bool itemLocked;
     private Texture2D img_lock;
     private Texture2D img_over;
     private bool drawOver;
@@ -147,7 +147,7 @@ public class ItemMenu
         }
 
         // Lock or shop badge and the over image are drawn after the element so they appear on top.
-        if (itemLooked)
+        if (itemLocked)
             showLock();
 
         if (drawOver)
@@ -274,7 +274,7 @@ public class ItemMenu
 
     public void setItemLock(bool aLock)
     {
-        itemLooked = aLock;
+        itemLocked = aLock;
         // Unlocking clears the flag but keeps the last loaded texture.
         if(aLock)
         {
@@ -285,7 +285,7 @@ public class ItemMenu
     public void setItemShop(bool aValue)
     {
         // setItemShop(false) never clears an existing lock.
-        if (aValue) itemLooked = true;
+        if (aValue) itemLocked = true;
 
         if (aValue)
         {
@@ -293,9 +293,9 @@ public class ItemMenu
         }
     }
 
-    public bool getIsLoked()
+    public bool getIsLocked()
     {
-        return itemLooked;
+        return itemLocked;
     }
 
     public void setOverImage(Texture2D aOver_image)

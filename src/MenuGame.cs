@@ -321,90 +321,90 @@ public class MenuGame : MonoBehaviour
 		rect.y = 0;		
 		item.configureGUI(rect, (Texture2D)Resources.Load("GUI/game/Menu/bg_black"), new Color(0,0,0,0.9f));
 		
-		Texture2D flag1 = Team.getFlag(Game.getPlayerTeam().Nome);
-		Texture2D flag2 = Team.getFlag(Game.getCpuTeam().Nome);
+		Texture2D flagPlayer = Team.getFlag(Game.getPlayerTeam().Nome);
+		Texture2D flagOpponent = Team.getFlag(Game.getCpuTeam().Nome);
 		
 		// Flags are square at 80% of the strip height; on a 480-pixel-high screen the strip is 72
 		// px and each flag 57.6 px.
 		rect.width = rect.height * 0.8f;
 		rect.height = rect.width;
 		
-		ItemMenu image1 = new ItemMenu(ItemMenu.TypeComponent.cp_image, string.Empty);
-		image1.configureGUI(rect, string.Empty, flag1);
-		menu.AddItem(image1);
+		ItemMenu imagePlayer = new ItemMenu(ItemMenu.TypeComponent.cp_image, string.Empty);
+		imagePlayer.configureGUI(rect, string.Empty, flagPlayer);
+		menu.AddItem(imagePlayer);
 		
-		ItemMenu image2 = new ItemMenu(ItemMenu.TypeComponent.cp_image, string.Empty);
-		image2.configureGUI(rect, string.Empty, flag2);
-		menu.AddItem(image2);
+		ItemMenu imageOpponent = new ItemMenu(ItemMenu.TypeComponent.cp_image, string.Empty);
+		imageOpponent.configureGUI(rect, string.Empty, flagOpponent);
+		menu.AddItem(imageOpponent);
 		
-		Vector2 u = MenuUtils.calculateFont("0", "LabelHead");
-		rect.width = u.x;
-		rect.height = u.y;
+		Vector2 size = MenuUtils.calculateFont("0", "LabelHead");
+		rect.width = size.x;
+		rect.height = size.y;
 			
-		ItemMenu n1 = new ItemMenu(ItemMenu.TypeComponent.cp_label, string.Empty);
-		n1.configureGUI(rect, aSetsPlayer.ToString(), MenuUtils.getSkin().GetStyle("LabelHead"));
-		menu.AddItem(n1);
+		ItemMenu numberPlayer = new ItemMenu(ItemMenu.TypeComponent.cp_label, string.Empty);
+		numberPlayer.configureGUI(rect, aSetsPlayer.ToString(), MenuUtils.getSkin().GetStyle("LabelHead"));
+		menu.AddItem(numberPlayer);
 		
-		ItemMenu n2 = new ItemMenu(ItemMenu.TypeComponent.cp_label, string.Empty);
-		n2.configureGUI(rect, aSetsOpponent.ToString(), MenuUtils.getSkin().GetStyle("LabelHead"));
-		menu.AddItem(n2);
+		ItemMenu numberOpponent = new ItemMenu(ItemMenu.TypeComponent.cp_label, string.Empty);
+		numberOpponent.configureGUI(rect, aSetsOpponent.ToString(), MenuUtils.getSkin().GetStyle("LabelHead"));
+		menu.AddItem(numberOpponent);
 		
 		// Widths are measured on padded sample text so the labels keep a fixed size whatever
 		// number or word is shown.
-		u = MenuUtils.calculateFont("xxVsxx", "LabelHead");
-		rect.width = u.x;
-		rect.height = u.y;
+		size = MenuUtils.calculateFont("xxVsxx", "LabelHead");
+		rect.width = size.x;
+		rect.height = size.y;
 		
-		ItemMenu v = new ItemMenu(ItemMenu.TypeComponent.cp_label, string.Empty);
-		v.configureGUI(rect, "   vs   ", MenuUtils.getSkin().GetStyle("LabelHead"));
-		menu.AddItem(v);
+		ItemMenu labelVs = new ItemMenu(ItemMenu.TypeComponent.cp_label, string.Empty);
+		labelVs.configureGUI(rect, "   vs   ", MenuUtils.getSkin().GetStyle("LabelHead"));
+		menu.AddItem(labelVs);
 		
-		u = MenuUtils.calculateFont("setsx", "LabelText");
-		rect.width = u.x;
-		rect.height = u.y;
+		size = MenuUtils.calculateFont("setsx", "LabelText");
+		rect.width = size.x;
+		rect.height = size.y;
 		
-		ItemMenu set1 = new ItemMenu(ItemMenu.TypeComponent.cp_label, string.Empty);
+		ItemMenu setPlayer = new ItemMenu(ItemMenu.TypeComponent.cp_label, string.Empty);
 		// A count of 0 or 1 shows the singular "set".
 		if(aSetsPlayer > 1)
-			set1.configureGUI(rect, "sets", MenuUtils.getSkin().GetStyle("LabelText"));
+			setPlayer.configureGUI(rect, "sets", MenuUtils.getSkin().GetStyle("LabelText"));
 		else
-			set1.configureGUI(rect, "set", MenuUtils.getSkin().GetStyle("LabelText"));
-		menu.AddItem(set1);
+			setPlayer.configureGUI(rect, "set", MenuUtils.getSkin().GetStyle("LabelText"));
+		menu.AddItem(setPlayer);
 		
-		rect.width = u.x;
-		rect.height = u.y;
+		rect.width = size.x;
+		rect.height = size.y;
 		
-		ItemMenu set2 = new ItemMenu(ItemMenu.TypeComponent.cp_label, string.Empty);
+		ItemMenu setOpponent = new ItemMenu(ItemMenu.TypeComponent.cp_label, string.Empty);
 		if(aSetsOpponent > 1)
-			set2.configureGUI(rect, "sets", MenuUtils.getSkin().GetStyle("LabelText"));
+			setOpponent.configureGUI(rect, "sets", MenuUtils.getSkin().GetStyle("LabelText"));
 		else
-			set2.configureGUI(rect, "set", MenuUtils.getSkin().GetStyle("LabelText"));
-		menu.AddItem(set2);
+			setOpponent.configureGUI(rect, "set", MenuUtils.getSkin().GetStyle("LabelText"));
+		menu.AddItem(setOpponent);
 		
 		// The row is fitted into the middle 40% of the strip width, starting at 30% from the left.
 		Rect limit = new Rect(item.getDimension().width * 0.30f, 0, item.getDimension().width * 0.4f, item.getDimension().height);
 		MenuLayout layout = new MenuLayout();
-		layout.Add(image1);
-		layout.Add(n1);
-		layout.Add(set1);
-		layout.Add(v);
-		layout.Add(image2);
-		layout.Add(n2);
-		layout.Add(set2);
+		layout.Add(imagePlayer);
+		layout.Add(numberPlayer);
+		layout.Add(setPlayer);
+		layout.Add(labelVs);
+		layout.Add(imageOpponent);
+		layout.Add(numberOpponent);
+		layout.Add(setOpponent);
 		
 		layout.Align(MenuLayout.TypeAlign.ta_horizontal, limit);
 		layout.Align(MenuLayout.TypeAlign.ta_vertical, limit.y + limit.height * 0.5f, true);
 		// The "vs" label is nudged down by a fifth of its height after alignment, so it must stay
 		// after the Align calls.
-		v.setDimension(v.getDimension().x, v.getDimension().y + v.getDimension().height * 0.2f);
+		labelVs.setDimension(labelVs.getDimension().x, labelVs.getDimension().y + labelVs.getDimension().height * 0.2f);
 		
-		u = MenuUtils.calculateFont(" Hard ", "LabelSubtitle");
-		rect.width = u.x;
-		rect.height = u.y;
+		size = MenuUtils.calculateFont(" Hard ", "LabelSubtitle");
+		rect.width = size.x;
+		rect.height = size.y;
 		// The difficulty label is placed two label widths from the right edge and two heights from
 		// the bottom.
-		rect.x = Screen.width - u.x * 2;
-		rect.y = Screen.height - u.y * 2;
+		rect.x = Screen.width - size.x * 2;
+		rect.y = Screen.height - size.y * 2;
 
 		ItemMenu difficulty = new ItemMenu(ItemMenu.TypeComponent.cp_label, string.Empty);
 		difficulty.configureGUI(rect, Game.getDifficulty(), MenuUtils.getSkin().GetStyle("LabelSubtitle"));

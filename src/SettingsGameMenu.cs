@@ -55,73 +55,73 @@ public class SettingsGameMenu : Menu
         Rect dimension = new Rect(0,0,0,0);
 		
         //configura fundo
-        ItemMenu item1 = new ItemMenu(ItemMenu.TypeComponent.cp_image,string.Empty);
+        ItemMenu background = new ItemMenu(ItemMenu.TypeComponent.cp_image,string.Empty);
         dimension.width = Screen.width;
         dimension.height = Screen.height;
         dimension.x = 0;
         dimension.y = 0;
-        item1.configureGUI(dimension,string.Empty,_bg);
-        AddItem(item1);
+        background.configureGUI(dimension,string.Empty,_bg);
+        AddItem(background);
        
 
         //configura imagem do box
         float width = Screen.width * 0.9f;
         float height = Screen.height * 0.7f;
-        ItemMenu item2 = new ItemMenu(ItemMenu.TypeComponent.cp_image_color, string.Empty);
+        ItemMenu panel = new ItemMenu(ItemMenu.TypeComponent.cp_image_color, string.Empty);
         dimension.width = width;
         dimension.height = height;
         // Centres the panel: with a 1000x600 screen the box is 900x420, placed at x=50, y=90.
         dimension.y = (Screen.height - dimension.height) * 0.5f;
         dimension.x = (Screen.width - dimension.width) * 0.5f;
-        item2.configureGUI(dimension, _panel,new Color(0,0,0,0.9f));
-        AddItem(item2);
+        panel.configureGUI(dimension, _panel,new Color(0,0,0,0.9f));
+        AddItem(panel);
         
         //label head
-        ItemMenu item3 = new ItemMenu(ItemMenu.TypeComponent.cp_label, "head");
+        ItemMenu head = new ItemMenu(ItemMenu.TypeComponent.cp_label, "head");
         dimension.width = 0;
         dimension.height = 0;
         // Header sits in the top margin at 30% of the panel's y offset; width and height 0 let the
         // style draw it unclipped.
-        dimension.y = item2.getDimension().y * 0.3f;
-        item3.configureGUI(dimension, "Game Settings", _style.GetStyle("LabelHead"));
-        AddItem(item3);
+        dimension.y = panel.getDimension().y * 0.3f;
+        head.configureGUI(dimension, "Game Settings", _style.GetStyle("LabelHead"));
+        AddItem(head);
 
 		//configura botao back
-        ItemMenu item4 = new ItemMenu(ItemMenu.TypeComponent.cp_button, "back");
+        ItemMenu buttonBack = new ItemMenu(ItemMenu.TypeComponent.cp_button, "back");
         dimension.height = MenuUtils.calculateFont("Back","Button").y * 2;
         dimension.width = MenuUtils.calculateFont("Back","Button").x * 1.5f;
-        dimension.x = item2.getDimension().x;
+        dimension.x = panel.getDimension().x;
         // Back and Play hang just below the panel, on its left and right edges.
-        dimension.y = item2.getDimension().y + item2.getDimension().height;
-        item4.configureGUI(dimension, _style.GetStyle("Button"), "BACK");
-        item4.click += new ItemMenu.EvtClickHandler(OnClickBack);
-        AddItem(item4);
+        dimension.y = panel.getDimension().y + panel.getDimension().height;
+        buttonBack.configureGUI(dimension, _style.GetStyle("Button"), "BACK");
+        buttonBack.click += new ItemMenu.EvtClickHandler(OnClickBack);
+        AddItem(buttonBack);
 
         // configura botao start
-        ItemMenu item5 = new ItemMenu(ItemMenu.TypeComponent.cp_button, "Play");
+        ItemMenu buttonPlay = new ItemMenu(ItemMenu.TypeComponent.cp_button, "Play");
         dimension.height = MenuUtils.calculateFont("Back","Button").y * 2;
         dimension.width = MenuUtils.calculateFont("Back","Button").x * 1.5f ;
-        dimension.x = item2.getDimension().x + item2.getDimension().width - dimension.width;
-        dimension.y = item2.getDimension().y + item2.getDimension().height;
+        dimension.x = panel.getDimension().x + panel.getDimension().width - dimension.width;
+        dimension.y = panel.getDimension().y + panel.getDimension().height;
 
         // Tournament modes only confirm the setup here and move to the bracket screen, so the
         // button reads OK instead of PLAY.
         if(Game.typeGame == Game.TypeGame.tg_amateur || Game.typeGame == Game.TypeGame.tg_world)
         {
-            item5.configureGUI(dimension, _style.GetStyle("Button"), "OK");
+            buttonPlay.configureGUI(dimension, _style.GetStyle("Button"), "OK");
         }
         else
         {
-            item5.configureGUI(dimension, _style.GetStyle("Button"), "PLAY");
+            buttonPlay.configureGUI(dimension, _style.GetStyle("Button"), "PLAY");
         }
         
-        item5.click += new ItemMenu.EvtClickHandler(OnClickPlay);
-        AddItem(item5);
+        buttonPlay.click += new ItemMenu.EvtClickHandler(OnClickPlay);
+        AddItem(buttonPlay);
 
         //botao difficulty
-        float alturaBotao = item2.getDimension().height / 3;
-        float larguraBotao = item2.getDimension().width / 2.8f ;
-        float xBotao = item2.getDimension().x + item2.getDimension().width * 0.1f;
+        float alturaBotao = panel.getDimension().height / 3;
+        float larguraBotao = panel.getDimension().width / 2.8f ;
+        float xBotao = panel.getDimension().x + panel.getDimension().width * 0.1f;
 
         dimension.width = larguraBotao;
         dimension.height = alturaBotao;
@@ -148,7 +148,7 @@ public class SettingsGameMenu : Menu
 
         // Vertical pass spreads Difficulty and Best Of evenly over the panel height; the
         // horizontal pass further down then only moves Difficulty's x.
-        layout.Align(MenuLayout.TypeAlign.ta_vertical, item2.getDimension());
+        layout.Align(MenuLayout.TypeAlign.ta_vertical, panel.getDimension());
 
         // Loads trophy counts before the gold checks below decide which arenas are locked.
         Galery.load();
@@ -186,7 +186,7 @@ public class SettingsGameMenu : Menu
         layout.ClearAll();
         layout.Add(buttonDifficulty);
         layout.Add(buttonScene);
-        layout.Align(MenuLayout.TypeAlign.ta_horizontal, item2.getDimension());
+        layout.Align(MenuLayout.TypeAlign.ta_horizontal, panel.getDimension());
 
         // Puts Best Of back under Difficulty, whose x changed in the horizontal pass.
         buttonBestOf.setDimension(buttonDifficulty.getDimension().x, buttonBestOf.getDimension().y);
@@ -194,9 +194,9 @@ public class SettingsGameMenu : Menu
         // Only a friendly match (tg_friendly) has a known opponent, so only then are both flags and "Vs"
         // drawn.
         if (Game.typeGame == Game.TypeGame.tg_friendly)
-            configureTeamGames(item2.getDimension(), false);
+            configureTeamGames(panel.getDimension(), false);
         else
-            configureTeamGames(item2.getDimension(), true);
+            configureTeamGames(panel.getDimension(), true);
 
         // Preselects the arena of the tournament: stadium for world, school for amateur. The Lite
         // build starts on garage, the one arena it does not mark as a shop item.
@@ -423,44 +423,44 @@ public class SettingsGameMenu : Menu
         float size = aPanel.y * 0.8f;
         Rect dimensionImg = new Rect(0, 0, size, size);
         
-        ItemMenu item1 = new ItemMenu(ItemMenu.TypeComponent.cp_image,"");
-        item1.configureImage(dimensionImg, "", texPlayer);
-        item1.setOverImage((Texture2D)Resources.Load("GUI/menu/icons/icon_player"));
-        AddItem(item1);
+        ItemMenu flagPlayer = new ItemMenu(ItemMenu.TypeComponent.cp_image,"");
+        flagPlayer.configureImage(dimensionImg, "", texPlayer);
+        flagPlayer.setOverImage((Texture2D)Resources.Load("GUI/menu/icons/icon_player"));
+        AddItem(flagPlayer);
 
-        ItemMenu item2 = new ItemMenu(ItemMenu.TypeComponent.cp_image, "");
+        ItemMenu flagCpu = new ItemMenu(ItemMenu.TypeComponent.cp_image, "");
         // texCpu is null when only the player's flag is shown; that item is then never added, so
         // it is never drawn.
-        item2.configureImage(dimensionImg, "", texCpu);
-        item2.setOverImage((Texture2D)Resources.Load("GUI/menu/icons/icon_cpu"));
+        flagCpu.configureImage(dimensionImg, "", texCpu);
+        flagCpu.setOverImage((Texture2D)Resources.Load("GUI/menu/icons/icon_cpu"));
         if(!aOnlyPlayer)
-            AddItem(item2);
+            AddItem(flagCpu);
 
 
-        ItemMenu item3 = new ItemMenu(ItemMenu.TypeComponent.cp_label,"");
-        Vector2 size3 = MenuUtils.calculateFont("Vs","Label");
-        item3.configureGUI(new Rect(0, 0, size3.x, size3.y), "Vs", MenuUtils.getSkin().GetStyle("LabelText"));
+        ItemMenu labelVs = new ItemMenu(ItemMenu.TypeComponent.cp_label,"");
+        Vector2 sizeVs = MenuUtils.calculateFont("Vs","Label");
+        labelVs.configureGUI(new Rect(0, 0, sizeVs.x, sizeVs.y), "Vs", MenuUtils.getSkin().GetStyle("LabelText"));
         if(!aOnlyPlayer)
-            AddItem(item3);
+            AddItem(labelVs);
         
         if (!aOnlyPlayer)
         {
             MenuLayout layout = new MenuLayout();
-            layout.Add(item1);
-            layout.Add(item3);
-            layout.Add(item2);
+            layout.Add(flagPlayer);
+            layout.Add(labelVs);
+            layout.Add(flagCpu);
             layout.Align(MenuLayout.TypeAlign.ta_horizontal, dimension);
-            MenuLayout.AlignFromBase(MenuLayout.TypeAlign.ta_vertical, item1, dimension);
-            MenuLayout.AlignFromBase(MenuLayout.TypeAlign.ta_vertical, item2, dimension);
-            MenuLayout.AlignFromBase(MenuLayout.TypeAlign.ta_vertical, item3, dimension);
+            MenuLayout.AlignFromBase(MenuLayout.TypeAlign.ta_vertical, flagPlayer, dimension);
+            MenuLayout.AlignFromBase(MenuLayout.TypeAlign.ta_vertical, flagCpu, dimension);
+            MenuLayout.AlignFromBase(MenuLayout.TypeAlign.ta_vertical, labelVs, dimension);
         }
         else
         {
             MenuLayout layout = new MenuLayout();
-            layout.Add(item1);
+            layout.Add(flagPlayer);
             // A lone player flag is pushed right so its right edge meets the flag area's edge.
             layout.Align(MenuLayout.TypeAlign.ta_horizontal, dimension.x + dimension.width - size);
-            MenuLayout.AlignFromBase(MenuLayout.TypeAlign.ta_vertical, item1, dimension);
+            MenuLayout.AlignFromBase(MenuLayout.TypeAlign.ta_vertical, flagPlayer, dimension);
         }
     }
 
