@@ -45,16 +45,16 @@ public class Arrow : MonoBehaviour
     private void changeColor()
     {
         // While serving, the tint only shows once the serve is made; otherwise it always shows.
-        bool enabled = player.racket.getIsServing();
-        if (enabled)
+        bool showTint = player.racket.getIsServing();
+        if (showTint)
         {
-            enabled = player.racket.getIsServed();
+            showTint = player.racket.getIsServed();
         }
         else
         {
-            enabled = true;
+            showTint = true;
         }
-        if ((Global.joystick.direction != 0 || Global.joystick.spin != 0) && enabled)
+        if ((Global.joystick.direction != 0 || Global.joystick.spin != 0) && showTint)
         {
             xMat.color = Color.Lerp(colorOld, colorSpin, Mathf.Abs(Global.joystick.spin) * Global.joystick.time);
         }

@@ -289,24 +289,24 @@ public class Bola : MonoBehaviour
             if (isScene_Glow)
             {
                 // The strength is half of the summed spin, so spin of x 0.6 and y 0.2 gives 0.4.
-                float qualTempo = (Mathf.Abs(directionSpin.x + directionSpin.y) * 0.5f);
+                float strength = (Mathf.Abs(directionSpin.x + directionSpin.y) * 0.5f);
                 
                 GameObject temp = (GameObject)MonoBehaviour.Instantiate(effect_trail);
                 Transform _t = temp.transform.Find("effect_ball_trail");
-                _t.particleEmitter.minEmission = 300 * (qualTempo);
-                _t.particleEmitter.maxEmission = 400 * (qualTempo);
+                _t.particleEmitter.minEmission = 300 * (strength);
+                _t.particleEmitter.maxEmission = 400 * (strength);
                 temp.transform.parent = transform;
                 temp.transform.localPosition = Vector3.zero;
             }
             else
             {
-                float qualTempo = (Mathf.Abs(directionSpin.x + directionSpin.y) * 0.5f);
+                float strength = (Mathf.Abs(directionSpin.x + directionSpin.y) * 0.5f);
                 
                 GameObject temp = (GameObject)MonoBehaviour.Instantiate(effect_trail);
                 Transform _t = temp.transform.Find("effect_ball_trail");
                 // Outside the glow scene minimum and maximum emission are equal, 600 for a
                 // strength of 0.4.
-                _t.particleEmitter.minEmission = 1500 * (qualTempo);
+                _t.particleEmitter.minEmission = 1500 * (strength);
                 _t.particleEmitter.maxEmission = _t.particleEmitter.minEmission;
                 temp.transform.parent = transform;
                 temp.transform.localPosition = Vector3.zero;

@@ -62,9 +62,9 @@ public class Cam : MonoBehaviour
             xTransform.position = Vector3.Lerp(xTransform.position, initial_point_cam.position, Time.smoothDeltaTime);
             xTransform.rotation = Quaternion.Slerp(xTransform.rotation, initial_point_cam.rotation, Time.smoothDeltaTime * speedRotation / 2f);
         
-            float dd = Vector3.Distance(xTransform.position, initial_point_cam.position);
+            float distanceToStart = Vector3.Distance(xTransform.position, initial_point_cam.position);
             // The intro animation ends once the camera is within 0.1 of the starting point.
-            if (dd < 0.1f)
+            if (distanceToStart < 0.1f)
             {
                 isAnimateCamera = false;
             }

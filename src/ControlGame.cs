@@ -625,8 +625,8 @@ public class ControlGame : MonoBehaviour
 			
 			if(Game.amateurCup.Fase == 6)
 			{
-				int oitavas = Game.amateurCup.Elimination1.RetornaClassificaoPlayer();
-				Galery.addTrophy(oitavas, Game.TypeGame.tg_amateur);
+				int classificacao = Game.amateurCup.Elimination1.RetornaClassificaoPlayer();
+				Galery.addTrophy(classificacao, Game.TypeGame.tg_amateur);
 			}
 			MenuGame.isShowingMenu = false;
 			Application.LoadLevel("Menu");			
@@ -645,8 +645,8 @@ public class ControlGame : MonoBehaviour
 			
 			if(Game.worldCup.Fase == 7)
 			{
-				int oitavas = Game.worldCup.Elimination1.RetornaClassificaoPlayer();
-				Galery.addTrophy(oitavas, Game.TypeGame.tg_world);
+				int classificacao = Game.worldCup.Elimination1.RetornaClassificaoPlayer();
+				Galery.addTrophy(classificacao, Game.TypeGame.tg_world);
 			}
 			MenuGame.isShowingMenu = false;
 			Application.LoadLevel("Menu");

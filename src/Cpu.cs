@@ -172,7 +172,7 @@ public class Cpu : MonoBehaviour
 	private void toAim()
 	{
 		//verify that the player has no attack speed.
-		bool isConsidered = player.racket.getForceHintBall() > magnitudeAttack;
+		bool isConsidered = player.racket.getForceHitBall() > magnitudeAttack;
 		if (isReturnService) {
 			isConsidered = true;
 			setIsReturnService(false);

@@ -260,7 +260,7 @@ public class Elimination {
     
 	//& retorna a colocação do player no torneio executado 
     public int RetornaClassificaoPlayer(){
-        int tesrPlayer=-1;
+        int classificacao=-1;
         XML xmlEl = new XML(Caminho + "classification.bin");
         xmlEl.LoadDecrypt();
         XmlNode dadosColocacao = xmlEl.FirstChild.ChildNodes[0];
@@ -268,10 +268,10 @@ public class Elimination {
             XmlNode colocado = dadosColocacao.ChildNodes[i];//salva um compo 	da classifcação em ordem decresente
             int idTimeColocado = int.Parse(colocado.InnerText);//idTimeColocado com valor int 
             if (idTimeColocado == Id_Player) {//se o idTimeColocado for igual o Id do player
-                tesrPlayer = i + 1;
+                classificacao = i + 1;
                 break;
             }
         }
-        return tesrPlayer;
+        return classificacao;
     }
 }

@@ -98,20 +98,20 @@ public class GUIGame : MonoBehaviour {
 	}
 	
 	private void configureAnimations(){
-		float acuma 	= 0.5f;
-		float sacuma 	= 1.2f;
-		// MOVE_OUT lasts acuma + sacuma + 2 = 0.5 + 1.2 + 2 = 3.7 seconds, so it is still playing
-		// after the stay phase has ended.
-		float sacumd 	= acuma + sacuma + 2; 
+		float durationIn 	= 0.5f;
+		float durationStay 	= 1.2f;
+		// MOVE_OUT lasts durationIn + durationStay + 2 = 0.5 + 1.2 + 2 = 3.7 seconds, so it is still
+		// playing after the stay phase has ended.
+		float durationOut 	= durationIn + durationStay + 2; 
 		
 		anim_list = new AnimManager();
 		// All phases start together on playAll; their durations, not a sequence, decide which one
 		// Update sees as playing.
-		anim_list.Add(GUIGameAnimation.STAY_IN, 	acuma, 	Animations.TypeAnimation.ta_once );
-		anim_list.Add(GUIGameAnimation.MOVE_IN, 	acuma, 	Animations.TypeAnimation.ta_once );
-		anim_list.Add("lightIN", 	acuma * 0.5f, Animations.TypeAnimation.ta_once );
-		anim_list.Add(GUIGameAnimation.STAY, 		sacuma, Animations.TypeAnimation.ta_once );
-		anim_list.Add(GUIGameAnimation.MOVE_OUT,	sacumd, Animations.TypeAnimation.ta_once );
+		anim_list.Add(GUIGameAnimation.STAY_IN, 	durationIn, 	Animations.TypeAnimation.ta_once );
+		anim_list.Add(GUIGameAnimation.MOVE_IN, 	durationIn, 	Animations.TypeAnimation.ta_once );
+		anim_list.Add("lightIN", 	durationIn * 0.5f, Animations.TypeAnimation.ta_once );
+		anim_list.Add(GUIGameAnimation.STAY, 		durationStay, Animations.TypeAnimation.ta_once );
+		anim_list.Add(GUIGameAnimation.MOVE_OUT,	durationOut, Animations.TypeAnimation.ta_once );
 	}
 	
 	private void configureElements(){

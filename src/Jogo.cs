@@ -96,10 +96,10 @@ public class Jogo
         // Dividing by 0.30 cancels out after the normalisation below. Only each team's share of
         // the summed ratings matters. Black (28) against Yellow (22) gives 93.33 and 73.33, a
         // factor of 0.6, so A's chance is 56.
-        double CalculoPorcentagemDefesa = (_timeA.Defesa + _timeA.Ataque + _timeA.Forca) / 0.30;
-        double CalculoPorcentagemDefesaB = (_timeB.Defesa + _timeB.Ataque + _timeB.Forca) / 0.30;
-        double CalculoPorcentagemDefesaAjustado = (100) / (CalculoPorcentagemDefesa + CalculoPorcentagemDefesaB);
-        CalculoPorcentagemDefesa = CalculoPorcentagemDefesa * CalculoPorcentagemDefesaAjustado;
+        double CalculoPorcentagemA = (_timeA.Defesa + _timeA.Ataque + _timeA.Forca) / 0.30;
+        double CalculoPorcentagemB = (_timeB.Defesa + _timeB.Ataque + _timeB.Forca) / 0.30;
+        double CalculoPorcentagemAjustado = (100) / (CalculoPorcentagemA + CalculoPorcentagemB);
+        CalculoPorcentagemA = CalculoPorcentagemA * CalculoPorcentagemAjustado;
 
         Random myRand = new Random();
         Jogo myJogo = new Jogo();
@@ -119,7 +119,7 @@ public class Jogo
 
         // Next(100) gives 0 to 99 and the test is "<=", so a chance of 56 succeeds on 57 of the
         // 100 values.
-        if (myRand.Next(100) <= CalculoPorcentagemDefesa)
+        if (myRand.Next(100) <= CalculoPorcentagemA)
         {
             // The match is written before any set so that myJogo.Id holds the new id that the sets
             // refer to.

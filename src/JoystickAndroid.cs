@@ -58,7 +58,7 @@ public class JoystickAndroid : MonoBehaviour {
 		
 		foreach( Touch t in Input.touches )
 		{
-			bool phase 			= ( t.phase != TouchPhase.Canceled && t.phase != TouchPhase.Ended );
+			bool isTouching 			= ( t.phase != TouchPhase.Canceled && t.phase != TouchPhase.Ended );
 			bool _fingerButton 	= false;
 			
 			if( isTwoFingersControl )
@@ -70,7 +70,7 @@ public class JoystickAndroid : MonoBehaviour {
 			
 			if( !_fingerButton )
 			{
-				if( phase && t.phase == TouchPhase.Began )
+				if( isTouching && t.phase == TouchPhase.Began )
 				{
 					xPosIni = t.position;
 					xTimeIni = Time.time;

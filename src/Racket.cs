@@ -74,7 +74,7 @@ public class Racket  {
 	private Vector3 spinMax = new Vector3(6,3,0);
 	private float timeStartedService;
 	private float spinMaxMag;
-	private float forceHintBall;
+	private float forceHitBall;
 	
 	public Racket(GameObject aRacket, GameObject aBall, GameObject aBoundSideTable, Transform aInicial_point_racket, int aSide)
 	{
@@ -415,7 +415,7 @@ public class Racket  {
 				force = calculateforceService();
 			
 			setRacketHitBall(true);
-			setForceHintBall(getForce());
+			setForceHitBall(getForce());
 			
 			setIsFollowing(false);
 			if(isServing)
@@ -772,16 +772,16 @@ public class Racket  {
 	private	void calculate_Z(Vector3 aPositionRacket)
 	{
 		// Time to reach the racket picks the look-ahead: over 0.2 uses 0.2 s, otherwise 0.25 s.
-		float _zBall = Mathf.Clamp(Global.calculateForceTime_XZ(aPositionRacket.z, velocityBallKicked.z), 0.1f, 0.4f);
-		if(_zBall > 0.2f)
+		float _timeBall = Mathf.Clamp(Global.calculateForceTime_XZ(aPositionRacket.z, velocityBallKicked.z), 0.1f, 0.4f);
+		if(_timeBall > 0.2f)
 		{
-			_zBall = 0.2f;
+			_timeBall = 0.2f;
 		} else
 		{
-			_zBall = 0.25f;
+			_timeBall = 0.25f;
 		}
 		
-		Vector3 _targetRacket = new Vector3(targetRacket.x, targetRacket.y, futureBallZ(_zBall, posBallTouchSide, velocityBallKicked));
+		Vector3 _targetRacket = new Vector3(targetRacket.x, targetRacket.y, futureBallZ(_timeBall, posBallTouchSide, velocityBallKicked));
 			
 		setTargetRacket(_targetRacket);
 		setIsCalculatedTarget(true);
@@ -876,14 +876,14 @@ public class Racket  {
 		racketHitBall = aRacketHitBall;
 	}
 	
-	private	void setForceHintBall(float aValue)
+	private	void setForceHitBall(float aValue)
 	{
-		forceHintBall = aValue;
+		forceHitBall = aValue;
 	}
 	
-	public	float getForceHintBall()
+	public	float getForceHitBall()
 	{
-		return forceHintBall;
+		return forceHitBall;
 	}
 	
 // Rotaciona a raquete na hora de mover. Regra para ela não ficar esquisita	
@@ -935,7 +935,7 @@ public class Racket  {
 	
 	private	void translatePositionY(Vector3 aDirection, float aNewPosition)
 	{
-		Vector3 posBall = xRigidbody.position;
+		Vector3 posRacket = xRigidbody.position;
 		// The clamped height below is computed on a local copy and not used; the racket moves to
 		// aNewPosition.
 		if(sizeTableZ.x >= aDirection.z && sizeTableZ.y <= aDirection.z)
@@ -952,7 +952,7 @@ public class Racket  {
 			aDirection.y = -0.07f;
 		}
 		
-		xRigidbody.position = Vector3.Lerp(posBall, new Vector3(posBall.x, aNewPosition, posBall.z), Time.deltaTime * speedMove * 2);
+		xRigidbody.position = Vector3.Lerp(posRacket, new Vector3(posRacket.x, aNewPosition, posRacket.z), Time.deltaTime * speedMove * 2);
 	}
 
 	private	void rotate(Vector3 aTarget)
